@@ -1,0 +1,38 @@
+/*
+ * Settings panel buttons. Sound flips a public flag kept on this component, and close returns the
+ * menu to its main state, which hides this panel. The free-coins and more-games buttons only log.
+ */
+using UnityEngine;
+
+public class SettingListineer : MonoBehaviour
+{
+    public bool isSoundOn = true;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+    public void soundButtonClicked()
+    {
+        Debug.Log("SoundButtonClicked");
+        isSoundOn = !isSoundOn;
+    }
+    public void closeSettingButtonClicked()
+    {
+        Debug.Log("Close Setting ButTon Clicked");
+        MenuListineer.instance.changeState(MenuListineer.States.OnMainMenu);
+    }
+    public void freeCoinsButtonClicked()
+    {
+        Debug.Log("freeCoinButtonClicked");
+    }
+    public void moreGamesButtonClicked()
+    {
+        Debug.Log("moreGamesButtonClicked");
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

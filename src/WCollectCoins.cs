@@ -1,0 +1,50 @@
+/*
+ * Shows a won tournament match's score and flags, and grants the win reward as it starts. On
+ * collect, it swaps itself for the match-end menu.
+ */
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class WCollectCoins : MonoBehaviour
+{
+	public Image team1Sprite;
+	public Image team2Sprite;
+	public Text GoalLabel;
+	public Text coinsEarn;
+	public Text bonusLabel;
+	public Text team1Label;
+	public Text team2Label;
+
+	void Start ()
+	{
+		team1Sprite.sprite = Resources.Load<Sprite> ("Flags/" + ControllerScript.team1Name);
+		team2Sprite.sprite = Resources.Load<Sprite> ("Flags/" + ControllerScript.team2Name);
+
+		GoalLabel.text = GameStatsScript.ownTempTeamGoals + " - " + GameStatsScript.otherTempTeamGoals;
+		team1Label.text = ControllerScript.team1Name;
+		team2Label.text = ControllerScript.getTeamNameInt (ControllerScript.team2);
+
+		bonusLabel.text = " Winner ";
+		coinsEarn.text = GameConstants.coinsEarnWCMatchWin.ToString ();
+		// Coins are added in Start, so every new instance pays again; e.g. 300 held plus a reward
+		// of 100 saves 400.
+		GameConstants.updateCoins (GameConstants.getCoins () + GameConstants.coinsEarnWCMatchWin);
+	}
+
+	void Update ()
+	{
+
+	}
+
+	public void CollectButtonClicked ()
+	{
+
+		Instantiate (InstantiateMenuManager.instance.WCMatchEndMenuManager);
+			
+		// Destroys the hierarchy root rather than just this object, so the whole popup closes.
+		Destroy (this.gameObject.transform.root.gameObject);
+
+
+	}
+}
