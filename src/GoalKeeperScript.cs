@@ -19,7 +19,7 @@ public class GoalKeeperScript : MonoBehaviour
     /// side-step direction.
     /// </summary>
     public float oldPos;
-    public BallScript sphere;
+    public Ball sphere;
     /// <summary>
     /// Predicted ball point in the keeper's local space; its x picks a left dive, right dive or
     /// upright block, and its y picks the blend height.
@@ -93,7 +93,7 @@ public class GoalKeeperScript : MonoBehaviour
         capsuleCollider = GetComponent<CapsuleCollider>();
         initial_Position = this.transform.position;
         state = GoalKeeper_State.RESTING;
-        sphere = ball.GetComponent<BallScript>();
+        sphere = ball.GetComponent<Ball>();
         // Depth-first search by bone name; if it returns null, every frame in GET_BALL or the
         // first part of the throw fails when it reads hand_bone.position.
         hand_bone = SearchHierarchyForBone(gameObject.transform, "mixamorig:RightHand");

@@ -351,7 +351,7 @@ public class HudButtonListener : MonoBehaviour
         // 1 to 4.
         cameraScript.changeCamera();
 
-        if (Camera_Script.state == Camera_Script.Camera_State.CENTER)
+        if (Camera_Script.state == Camera_Script.Camera_State.NORMAL)
         {
             cameraStateLabel.text = "1";
         }

@@ -151,7 +151,7 @@ public class RoundUpMenuListener : MonoBehaviour
             }
             else if (GameModeManager.mode == GameModeManager.GameMode.WORLDMAP || GameModeManager.mode == GameModeManager.GameMode.QUICK_MATCH)
             {
-                if (GameConstants.winner == ControllerScript.teamStates.own)
+                if (GameConstants.winner == GameConstants.Winner.PLAYER)
                 {
                     Instantiate(InstantiateMenuManager.instance.CollectCoins);
                 }
@@ -162,7 +162,7 @@ public class RoundUpMenuListener : MonoBehaviour
             }
             else if (GameModeManager.mode == GameModeManager.GameMode.WORLDCUP || GameModeManager.mode == GameModeManager.GameMode.QUARTERFINAL)
             {
-                if (GameConstants.winner == ControllerScript.teamStates.own)
+                if (GameConstants.winner == GameConstants.Winner.PLAYER)
                 {
                     Instantiate(InstantiateMenuManager.instance.WCMatchCollectCoins);
                 }
@@ -173,7 +173,7 @@ public class RoundUpMenuListener : MonoBehaviour
             }
             else if (GameModeManager.mode == GameModeManager.GameMode.LEAGUE || GameModeManager.mode == GameModeManager.GameMode.LEAGUE)
             {
-                if (GameConstants.winner == ControllerScript.teamStates.own)
+                if (GameConstants.winner == GameConstants.Winner.PLAYER)
                 {
                     Instantiate(InstantiateMenuManager.instance.UILeagueSummary);
                 }

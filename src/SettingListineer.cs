@@ -1,12 +1,12 @@
 /*
- * Settings panel buttons. Sound flips a public flag kept on this component, and close returns the
+ * Settings panel buttons. Sound flips the shared flag that ControllerScript.isSoundOn reads, and close returns the
  * menu to its main state, which hides this panel. The free-coins and more-games buttons only log.
  */
 using UnityEngine;
 
 public class SettingListineer : MonoBehaviour
 {
-    public bool isSoundOn = true;
+    public static bool isSoundOn = true;
     // Start is called before the first frame update
     void Start()
     {

@@ -34,8 +34,8 @@ public class wcEndMatchSummary : MonoBehaviour
 	void Start()
 	{
 		poss.value = 0;
-		pass.value = 0;
-		attack.value = 0;
+		this.pass.value = 0;
+		this.attack.value = 0;
 		
 		GameConstants.loadMySelectedTeam();
 		GameConstants.recordTotalGoals(GameStatsScript.ownTempTeamGoals);
