@@ -1,0 +1,126 @@
+/*
+ * Shared match setup: the two teams (index into the international list and name), the region
+ * lists, the session switches for sprint, power and tournament, the scene loads and the
+ * first-time, rating and match-time choices kept in PlayerPrefs.
+ */
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class ControllerScript
+{
+	public static string[] getArrayOfTopInternationalTeams = {
+		"Brazil", "Germany", "Argentina", "Spain", "France", "England", "Italy", "Portugal",
+		"Netherlands", "Belgium", "Uruguay", "Croatia", "Mexico", "Colombia", "Nigeria", "Japan",
+		"Australia", "USA", "Ghana", "Korea"
+	};
+
+	public static string[] AmericanTeams = { "Brazil", "Argentina", "Uruguay", "Mexico", "Colombia", "USA" };
+	public static string[] AfricanTeams = { "Nigeria", "Ghana" };
+	public static string[] AsianTeams = { "Japan", "Korea" };
+	public static string[] OceanicTeams = { "Australia" };
+	public static string[] EuropianTeams = { "Germany", "Spain", "France", "England", "Italy", "Portugal", "Netherlands", "Belgium", "Croatia" };
+	public static string[] LeagueTeams = {
+		"Brazil", "Germany", "Argentina", "Spain", "France", "England", "Italy", "Portugal",
+		"Netherlands", "Belgium", "Uruguay", "Croatia"
+	};
+
+	public static int team1 = 0;
+	public static string team1Name = getArrayOfTopInternationalTeams[0];
+	public static int team2 = 1;
+	public static string team2Name = getArrayOfTopInternationalTeams[1];
+
+	public static bool isTorunament;
+	public static bool powerEnabled;
+	public static bool sprintEnabled;
+
+	// The region whose list holds the own team; a team in none of them plays in the league.
+	public static string myRegion
+	{
+		get
+		{
+			if (System.Array.IndexOf(AmericanTeams, team1Name) >= 0) return "America";
+			if (System.Array.IndexOf(AfricanTeams, team1Name) >= 0) return "Africa";
+			if (System.Array.IndexOf(AsianTeams, team1Name) >= 0) return "Asia";
+			if (System.Array.IndexOf(OceanicTeams, team1Name) >= 0) return "Oceania";
+			if (System.Array.IndexOf(EuropianTeams, team1Name) >= 0) return "Europe";
+			return "League";
+		}
+	}
+
+	public static string getTeamNameInt(int i)
+	{
+		return getArrayOfTopInternationalTeams[i];
+	}
+
+	public static string[] getArrayOfLeagueTeams()
+	{
+		return LeagueTeams;
+	}
+
+	public static void LoadGamePlayScene()
+	{
+		SceneManager.LoadScene("Football_Match");
+	}
+
+	// Menus call this and then open their next menu themselves, so an open main menu scene is
+	// kept rather than reloaded.
+	public static void LoadMainMenuScene()
+	{
+		if (SceneManager.GetActiveScene().name != "MainMenu")
+		{
+			SceneManager.LoadScene("MainMenu");
+		}
+	}
+
+	public static void LoadVictoryMenuScene()
+	{
+		SceneManager.LoadScene("VictoryMenu");
+	}
+
+	public static bool isSoundOn()
+	{
+		return SettingListineer.isSoundOn;
+	}
+
+	public static void playedFirstTime()
+	{
+		GameAnalyticsManager.userPlayingFirstTime();
+	}
+
+	public static bool isPlayingFirstTime()
+	{
+		return GameAnalyticsManager.isUserPlayingFirstTime();
+	}
+
+	public static void clickedFirstTime()
+	{
+		PlayerPrefs.SetInt("isClickedFirstTime", 1);
+		PlayerPrefs.Save();
+	}
+
+	public static bool isClickedFirstTime()
+	{
+		return PlayerPrefs.GetInt("isClickedFirstTime", 0) == 0;
+	}
+
+	public static bool hasUserRatedApp()
+	{
+		return PlayerPrefs.GetInt("hasUserRatedApp", 0) == 1;
+	}
+
+	public static void recordAMatchWon()
+	{
+		GameConstants.recordAMatchWon();
+	}
+
+	public static int getGamePlayTimeFactor()
+	{
+		return PlayerPrefs.GetInt("GamePlayTimeFactor", 3);
+	}
+
+	public static void setGamePlayTimeFactor(int factor)
+	{
+		PlayerPrefs.SetInt("GamePlayTimeFactor", factor);
+		PlayerPrefs.Save();
+	}
+}
