@@ -29,7 +29,8 @@ namespace Example
 
         public const string Help =
             "load <scene>                 load MainMenu, Football_Match, TeamSelectionScene, VictoryMenu or Penalty\n" +
-            "open <prefab>                open a menu prefab by Resources path or InstantiateMenuManager field\n" +
+            "open <prefab>                open a screen by Resources path or InstantiateMenuManager field, as the\n" +
+            "                             main menu's mode buttons would (it replaces an open main menu)\n" +
             "set <Class.field> <value>    set a game value, e.g. set GameModeManager.mode LEAGUE\n" +
             "click <object> [method [args..]]  tap a button (its On Click), or call a method on the object\n" +
             "press <object> / release <object> hold and lift a hold button (pass, kick, sprint, power)\n" +
@@ -138,6 +139,8 @@ namespace Example
             UnityEngine.Object prefab = field != null && field.FieldType == typeof(GameObject) && InstantiateMenuManager.instance != null
                 ? (GameObject)field.GetValue(InstantiateMenuManager.instance) : Resources.Load<GameObject>(name);
             if (!(prefab is GameObject)) throw new ArgumentException("no prefab " + name);
+            // As the main menu's mode buttons would: the new screen replaces an open main menu.
+            if (MenuListineer.instance != null) UnityEngine.Object.Destroy(MenuListineer.instance.transform.root.gameObject);
             UnityEngine.Object.Instantiate(prefab);
         }
 

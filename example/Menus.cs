@@ -189,11 +189,11 @@ namespace Example
                 GameObject league = Build.Obj(leagues[i], T(root));
                 Build.Wire(league, s, "SelectContinent", league);
                 league.AddComponent<UnityEngine.UI.Button>();
-                s.continentLocks[i] = Build.Label(T(league), "Lock", "locked").gameObject;
+                s.continentLocks[i] = Build.Obj("Lock", T(league), null, false);
             }
             s.regionTeams = new GameObject[12];
             s.teamLocks = new GameObject[13];
-            for (int i = 0; i < 13; i++) s.teamLocks[i] = Build.Label(T(root), "Lock" + i, "locked").gameObject;
+            for (int i = 0; i < 13; i++) s.teamLocks[i] = Build.Obj("Lock" + i, T(root), "Untagged", false);
             for (int i = 0; i < 12; i++)
             {
                 s.regionTeams[i] = Build.Obj((i + 1).ToString(), T(root));

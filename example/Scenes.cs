@@ -91,6 +91,9 @@ namespace Example
             GameObject picker = Build.Obj("ColorPicker");
             picker.AddComponent<ExampleColorReceiver>();
             Build.Obj("Hue", picker.transform).AddComponent<ColorHuePicker>();
+            GameObject store = Build.Obj("StoreKit");
+            store.AddComponent<IOS_StoreKitManagerScript>();
+            store.AddComponent<IAPGameConstants>();
             Build.Obj("Menus").AddComponent<MenuManager>();
         }
 
@@ -125,7 +128,10 @@ namespace Example
             body.height = 1.8f;
             body.center = new Vector3(0, 0.9f, 0);
             Animators.Keeper(keeper.AddComponent<Animator>(), true);
-            keeper.AddComponent<GoalKeeper>().enabled = false;
+            // The dive behaviour (NewSmb) reads the match keeper's component, present but idle here.
+            GoalKeeper dives = keeper.AddComponent<GoalKeeper>();
+            dives.capsuleCollider = body;
+            dives.enabled = false;
             Build.Obj("mixamorig:RightHand", keeper.transform).transform.localPosition = new Vector3(0.3f, 1.2f, 0.2f);
             GoalKeeperScript script = keeper.AddComponent<GoalKeeperScript>();
             script.ball = ball.transform;

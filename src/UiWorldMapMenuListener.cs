@@ -63,7 +63,7 @@ public class UiWorldMapMenuListener : MonoBehaviour {
             SoundEffectManager.instance.playSkitSound();
             GameConstants.selectedContinent = card;
             CoreLevels.instance.SetLevelValues();
-            
+            limit = regionTeams.Length;
             for (int i = 1; i <= limit; i++)
             {
                 

@@ -59,10 +59,6 @@ namespace UnityEngine
                 string cacheKey = art.Name + ":" + key;
                 if (!loaded.TryGetValue(cacheKey, out Object placeholder))
                 {
-                    if (systemTypeInstance == typeof(Object))
-                    {
-                        Debug.LogWarning("Resources.Load(\"" + path + "\"): no prefab or text file there; giving a blank Texture2D placeholder.");
-                    }
                     placeholder = (Object)Activator.CreateInstance(art, true);
                     placeholder.name = LastSegment(key);
                     loaded[cacheKey] = placeholder;
