@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.SceneManagement: scenes are the ones the host registered with
 // EngineHost.RegisterScene (registration order gives the build index). A load asked for during a
-// frame happens at the end of that frame, otherwise at once; LoadSceneAsync completes at the end
+// frame happens at the end of that frame, otherwise at the start of the next; LoadSceneAsync completes at the end
 // of a frame once allowSceneActivation is true (progress stays at 0.9 until then).
 namespace UnityEngine.SceneManagement
 {

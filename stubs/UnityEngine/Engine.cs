@@ -715,8 +715,15 @@ namespace UnityEngine
             }
         }
 
-        // During a frame (or a load) the load waits for the end of the frame; otherwise it runs now.
+        // As in Unity the load waits: for the end of the frame, or, asked between frames (a tap the
+        // host delivers), for the start of the next one. The host's own load runs at once.
         internal static void RequestLoad(int index)
+        {
+            CheckSceneIndex(index);
+            pendingLoad = index;
+        }
+
+        internal static void HostLoad(int index)
         {
             CheckSceneIndex(index);
             if (inFrame || loading)

@@ -2,6 +2,7 @@
 // scenes and prefabs the Unity editor would hold and runs frames.
 //
 // Scenes: RegisterScene(name, build) in build-settings order (the first is build index 0).
+// LoadScene loads at once between frames (the game's own loads wait for the frame's end).
 // Loading destroys every object not kept with DontDestroyOnLoad, then calls build; Awake/OnEnable
 // of everything build creates run after build returns, in creation order, for active objects.
 //
@@ -88,7 +89,7 @@ namespace UnityEngine
 
         public static void LoadScene(string name)
         {
-            SceneManagement.SceneManager.LoadScene(name);
+            Engine.HostLoad(Engine.SceneIndex(name));
         }
 
         public static void Step()
