@@ -52,9 +52,10 @@ public class ControllerScript
 		return getArrayOfTopInternationalTeams[i];
 	}
 
+	// A copy, since the league shuffles what it is given.
 	public static string[] getArrayOfLeagueTeams()
 	{
-		return LeagueTeams;
+		return (string[])LeagueTeams.Clone();
 	}
 
 	public static void LoadGamePlayScene()
@@ -62,11 +63,11 @@ public class ControllerScript
 		SceneManager.LoadScene("Football_Match");
 	}
 
-	// Menus call this and then open their next menu themselves, so an open main menu scene is
-	// kept rather than reloaded.
+	// The main menu scene opens the menu MenuManager.state names. The versus menu, while it is
+	// the menu open there, calls this and then opens its way back itself, so that scene is kept.
 	public static void LoadMainMenuScene()
 	{
-		if (SceneManager.GetActiveScene().name != "MainMenu")
+		if (SceneManager.GetActiveScene().name != "MainMenu" || MenuManager.state != MenuManager.MenuState.VERSUS_MENU)
 		{
 			SceneManager.LoadScene("MainMenu");
 		}

@@ -112,7 +112,6 @@ public class GameConstants
 	{
 		PlayerPrefs.SetString("SELECTED_OWN_TEAM", teamName);
 		PlayerPrefs.Save();
-		loadMySelectedTeam();
 	}
 
 	public static int getUniform()

@@ -18,6 +18,7 @@ public class TournamentMatchEndMenuManager : MonoBehaviour {
 
 		
 		if(GameConstants.winner == GameConstants.Winner.LOCAL_PLAYER){
+			isPlayerWonMatch = true;
 		}
 		menuTitleLabel.text=GameModeManager.tournamentMatchTitle(GameModeManager.tournamentMatchNumber);
 		Debug.Log(GameModeManager.tournamentMatchNumber +" "+GameModeManager.tournamentTotalMatches);

@@ -74,6 +74,8 @@ public class UILeaguaeMatchEndMenuManager : MonoBehaviour
         {
             GameAnalyticsManager.SendCustomEvent("leaguae:win");
             // analytics for leaguae wins
+            assignleaguaePoints();
+            assignleaguaePointsToOtherTeams();
             FindWinner();
             GameConstants.leaguaeQuitAndResetStaticVariables();
         }

@@ -85,7 +85,7 @@ public class UiPlayerGymMenuScript : MonoBehaviour
 
         if (GameConstants.PLAYER_SPEED_VALUE != 90)
         {
-            buyStaminaLabel.text = string.Empty + itemsPriceMenu.playerGymUpgradeLevel[((int)GameConstants.PLAYER_SPEED_VALUE / 10) + 1];
+            buyStaminaLabel.text = string.Empty + itemsPriceMenu.playerGymUpgradeLevel[(int)GameConstants.PLAYER_SPEED_VALUE / 10];
         }
 
 
@@ -100,7 +100,7 @@ public class UiPlayerGymMenuScript : MonoBehaviour
 
         if (GameConstants.PLAYER_ATTACK_VALUE != 90)
         {
-            buyStrengthLabel.text = string.Empty + itemsPriceMenu.playerGymUpgradeLevel[((int)(GameConstants.PLAYER_ATTACK_VALUE / 10)) + 1];
+            buyStrengthLabel.text = string.Empty + itemsPriceMenu.playerGymUpgradeLevel[(int)(GameConstants.PLAYER_ATTACK_VALUE / 10)];
         }
 
 
@@ -115,7 +115,7 @@ public class UiPlayerGymMenuScript : MonoBehaviour
 
         if (GameConstants.PLAYER_KICK_VALUE != 90)
         {
-            buyKickLabel.text = string.Empty + itemsPriceMenu.playerGymUpgradeLevel[((int)GameConstants.PLAYER_KICK_VALUE / 10) + 1];
+            buyKickLabel.text = string.Empty + itemsPriceMenu.playerGymUpgradeLevel[(int)GameConstants.PLAYER_KICK_VALUE / 10];
         }
 
 
@@ -162,7 +162,7 @@ public class UiPlayerGymMenuScript : MonoBehaviour
         else
         {
 
-            difference = itemsPriceMenu.playerGymUpgradeLevel[((int)(GameConstants.PLAYER_SPEED_VALUE / 10)) + 1] - GameConstants.getCoins();
+            difference = itemsPriceMenu.playerGymUpgradeLevel[(int)(GameConstants.PLAYER_SPEED_VALUE / 10)] - GameConstants.getCoins();
             insufficientAmountPopUp();
         }
     }
@@ -192,7 +192,7 @@ public class UiPlayerGymMenuScript : MonoBehaviour
         else
         {
 
-            difference = itemsPriceMenu.playerGymUpgradeLevel[((int)(GameConstants.PLAYER_ATTACK_VALUE / 10)) + 1] - GameConstants.getCoins();
+            difference = itemsPriceMenu.playerGymUpgradeLevel[(int)(GameConstants.PLAYER_ATTACK_VALUE / 10)] - GameConstants.getCoins();
             insufficientAmountPopUp();
         }
     }
@@ -273,7 +273,7 @@ public class UiPlayerGymMenuScript : MonoBehaviour
         else
         {
 
-            difference = itemsPriceMenu.playerGymUpgradeLevel[((int)(GameConstants.PLAYER_KICK_VALUE / 10)) + 1] - GameConstants.getCoins();
+            difference = itemsPriceMenu.playerGymUpgradeLevel[(int)(GameConstants.PLAYER_KICK_VALUE / 10)] - GameConstants.getCoins();
             insufficientAmountPopUp();
         }
     }

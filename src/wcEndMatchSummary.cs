@@ -82,6 +82,7 @@ public class wcEndMatchSummary : MonoBehaviour
 		if( GameConstants.winner == GameConstants.Winner.DRAW )
 		{
 			coinsEarn.text = GameConstants.coinsEarnWCMatchDraw.ToString();
+			GameConstants.updateCoins(GameConstants.getCoins() + GameConstants.coinsEarnWCMatchDraw);
 		}
 		else if( GameConstants.winner == GameConstants.Winner.PLAYER )
 		{
