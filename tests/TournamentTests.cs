@@ -1,0 +1,121 @@
+/*
+ * The quick tournament (job 6) and the sudden-death tournament (job 7): their menus, the match-end
+ * menu of a tournament match and the quit and reset dialogs.
+ */
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class TournamentTests : GameTest
+    {
+        static void OpenTournament()
+        {
+            GameModeManager.mode = GameModeManager.GameMode.QUICK_MATCH;
+            ControllerScript.isTorunament = true;
+            Run("load TeamSelectionScene");
+        }
+
+        [Fact]
+        public void QuickTournamentListsOpponentsAndGoesToVersus()
+        {
+            OpenTournament();
+            Assert.Equal(4, GameModeManager.tornamentPlayingTeams.Count);
+            Assert.Equal("Qualifying", TextOf("TournamentMenu/Title"));
+            Assert.Equal(GameModeManager.tornamentPlayingTeams[0], TextOf("Match1/Opponent/Name"));
+            Assert.Equal("Final", TextOf("Match4/Round"));
+            Assert.Equal("---", TextOf("Match2/Opponent/Name"));
+            Gone("Match1/Lock");
+            Assert.Equal("locked", TextOf("Match2/Lock"));
+            Assert.NotNull(TorunametManagerScript.instance);
+            Run("click TournamentMenu/Next");
+            Gone("TournamentMenu");
+            Assert.Equal("Versus", TextOf("VersusMenu/Title"));
+        }
+
+        [Fact]
+        public void QuittingQuickTournamentAsksAndReturnsToTeamSelection()
+        {
+            OpenTournament();
+            Run("click TournamentMenu/Back");
+            Assert.Equal("are you sure you want to quit tournament ?", TextOf("AlertDialog/Body/Description"));
+            Run("click AlertDialog/Body/Ok");
+            Gone("TournamentMenu");
+            Assert.Equal("Choose a country", TextOf("TeamSelectMenu/Title"));
+            Assert.Empty(GameModeManager.tornamentPlayingTeams);
+        }
+
+        [Fact]
+        public void WonTournamentMatchShowsResultAndLeadsToNextMatch()
+        {
+            OpenTournament();
+            Run("load Football_Match");
+            GameConstants.winner = GameConstants.Winner.PLAYER;
+            GameStatsScript.ownTeamGoals = 2;
+            GameStatsScript.otherTeamGoals = 1;
+            ControllerScript.team2 = 5;
+            Run("open matchendQuick");
+            Assert.Equal("Qualifying", TextOf("MatchEndQuick/Title"));
+            Assert.Equal("Brazil", TextOf("MatchEndQuick/Team1"));
+            Assert.Equal("England", TextOf("MatchEndQuick/Team2"));
+            Assert.Equal("2 - 1", TextOf("MatchEndQuick/Goals"));
+            Run("click MatchEndQuick/NextMatch");
+            Assert.Equal("MainMenu", Scene);
+            Assert.Equal("Versus", TextOf("VersusMenu/Title"));
+        }
+
+        [Fact]
+        public void QuittingAfterTournamentMatchAsksAndGoesHome()
+        {
+            OpenTournament();
+            Run("load Football_Match");
+            GameConstants.winner = GameConstants.Winner.AI;
+            Run("open matchendQuick");
+            Gone("MatchEndQuick/NextMatch");
+            Run("click MatchEndQuick/Quit");
+            Assert.Equal("Are you sure you want to quit Tournament?", TextOf("AlertDialog/Body/Description"));
+            Run("click AlertDialog/Body/Ok");
+            Run("frames 1");
+            Assert.Equal("MainMenu", Scene);
+            Assert.Equal("Football", TextOf("MainMenuPanel/Title"));
+        }
+
+        [Fact]
+        public void SuddenDeathShowsProgressAndNextOpponent()
+        {
+            PlayerPrefs.SetInt("suddenDeathMatchNumber", 3);
+            GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
+            Run("open suddenDeath");
+            Assert.Equal("2", TextOf("KnockedOut"));
+            Gone("Slot3/Locked");
+            Assert.Equal("locked", TextOf("Slot4/Locked"));
+            Assert.Equal("NET", TextOf("Slot1/Team"));
+            Assert.Equal("ITA", TextOf("Slot3/Team"));
+            Assert.Equal("knockout all the teams.", TextOf("SuddenDeathMenu/Message"));
+            Run("click SuddenDeathMenu/Next");
+            Assert.Equal("Italy", TextOf("Opponent/Team"));
+            Run("click VersusMenu/Back");
+            Run("click SuddenDeathMenu/Back");
+            Gone("SuddenDeathMenu");
+            Assert.Equal("Football", TextOf("MainMenuPanel/Title"));
+        }
+
+        [Fact]
+        public void KnockedOutOfSuddenDeathResetsAfterAlert()
+        {
+            PlayerPrefs.SetInt("suddenDeathMatchNumber", 4);
+            PlayerPrefs.SetInt("isSuddenMatchWinner", 0);
+            GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
+            Run("open suddenDeath");
+            Assert.Equal("you are knocked out of the tournament. better luck next time", TextOf("SuddenDeathMenu/Message"));
+            Run("click SuddenDeathMenu/Next");
+            Assert.Equal("you lost the tournament. Do you want to reset current tournament?", TextOf("AlertDialog/Body/Description"));
+            Run("click AlertDialog/Body/Ok");
+            Run("frames 1");
+            Assert.False(PlayerPrefs.HasKey("suddenDeathMatchNumber"));
+            Assert.False(PlayerPrefs.HasKey("isSuddenMatchWinner"));
+            Gone("SuddenDeathMenu");
+            Assert.Equal("Football", TextOf("MainMenuPanel/Title"));
+        }
+    }
+}
