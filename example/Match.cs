@@ -113,6 +113,7 @@ namespace Example
             AudioSource coreAudio = cameraObject.AddComponent<AudioSource>();
             CoreGame core = cameraObject.AddComponent<CoreGame>();
             Camera_Script follow = cameraObject.AddComponent<Camera_Script>();
+            follow.enabled = false; // CoreGame turns it on when the cut-scene ends
             core.coreAudioSource = coreAudio;
             core.finalSound = Resources.Load<AudioClip>("Sounds/FinalWhistle");
             core.passSprite = Resources.Load<Sprite>("Hud/Pass");
