@@ -250,10 +250,10 @@ namespace Tests
                 Assert.Equal(7, AdConstants.gameovercount);
                 Assert.Equal("ADMOB_APP_ID", AdConstants.admobAppID);
 
-                float start = Time.time;
+                float start = Time.realtimeSinceStartup;
                 Loader<AdloadPlistJsonData>(s => { s.androidLinkJson = server.Url + "missing.json"; s.jsonfile = Resources.Load<TextAsset>("Ads/AdJson"); });
                 WaitFor(() => AdConstants.gameovercount != 0);
-                Assert.True(Time.time - start < 4f);
+                Assert.True(Time.realtimeSinceStartup - start < 4f);
                 AssertBundledValues();
             }
         }

@@ -4,8 +4,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
-
         public bool orthographic { get; set; }
 
         public float orthographicSize { get; set; } = 5f;
@@ -37,7 +35,6 @@ namespace UnityEngine
         {
             base.CopyFrom(source, cloner);
             Camera other = (Camera)source;
-            fieldOfView = other.fieldOfView;
             orthographic = other.orthographic;
             orthographicSize = other.orthographicSize;
         }

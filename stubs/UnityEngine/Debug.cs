@@ -11,11 +11,6 @@ namespace UnityEngine
             Console.Out.WriteLine(Text(message));
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Console.Out.WriteLine(string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Console.Out.WriteLine("Warning: " + Text(message));

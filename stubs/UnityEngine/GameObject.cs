@@ -47,11 +47,6 @@ namespace UnityEngine
             set { tagValue = string.IsNullOrEmpty(value) ? "Untagged" : value; }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return tagValue == tag;
-        }
-
         public bool activeSelf
         {
             get { return activeSelfFlag; }
@@ -189,22 +184,6 @@ namespace UnityEngine
             {
                 CollectInChildren(child, includeInactive, result);
             }
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = ownTransform; t != null; t = t.parentTransform)
-            {
-                if (t.owner.activeInHierarchy)
-                {
-                    T found = t.owner.GetComponent<T>();
-                    if (found != null)
-                    {
-                        return found;
-                    }
-                }
-            }
-            return default(T);
         }
 
         public void SendMessage(string methodName)

@@ -7,25 +7,11 @@ namespace UnityEngine
     public static class JsonUtility
     {
         private static readonly JsonSerializerOptions compact = new JsonSerializerOptions { IncludeFields = true };
-        private static readonly JsonSerializerOptions pretty = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
 
         public static T FromJson<T>(string json)
         {
             return JsonSerializer.Deserialize<T>(json, compact);
         }
 
-        public static string ToJson(object obj)
-        {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null)
-            {
-                return "";
-            }
-            return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : compact);
-        }
     }
 }

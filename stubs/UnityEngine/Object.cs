@@ -138,19 +138,5 @@ namespace UnityEngine
             return null;
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> result = new List<T>();
-            foreach (Object found in Engine.FindObjects(typeof(T)))
-            {
-                result.Add((T)found);
-            }
-            return result.ToArray();
-        }
     }
 }

@@ -37,8 +37,6 @@ namespace UnityEngine
 
         public bool isKinematic { get; set; }
 
-        public bool useGravity { get; set; } = true;
-
         public Vector3 position
         {
             get { return transform.position; }
@@ -49,11 +47,6 @@ namespace UnityEngine
         {
             get { return transform.rotation; }
             set { transform.rotation = value; }
-        }
-
-        public void MovePosition(Vector3 position)
-        {
-            transform.position = position;
         }
 
         public void AddForce(Vector3 force)
@@ -99,10 +92,7 @@ namespace UnityEngine
                 return;
             }
             Vector3 v = velocity + (forceSum / Mass + accelerationSum) * dt;
-            if (useGravity)
-            {
-                v += PhysicsWorld.Gravity * dt;
-            }
+            v += PhysicsWorld.Gravity * dt;
             v *= Math.Max(0f, 1f - drag * dt);
             velocity = v;
             Vector3 w = angularVelocity + torqueSum / (0.4f * Mass) * dt;
@@ -129,7 +119,6 @@ namespace UnityEngine
             mass = other.mass;
             drag = other.drag;
             isKinematic = other.isKinematic;
-            useGravity = other.useGravity;
         }
     }
 

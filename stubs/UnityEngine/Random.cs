@@ -1,26 +1,15 @@
 // Stand-in for UnityEngine's Random on a System.Random: integer Range excludes max, float Range
-// and value include both ends; InitState reseeds.
+// includes both ends.
 namespace UnityEngine
 {
     public static class Random
     {
         private const int Steps = 1 << 24;
-        private static System.Random generator = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
-
-        // A uniform value in [0, 1], both ends included.
-        public static float value
-        {
-            get { return generator.Next(Steps + 1) / (float)Steps; }
-        }
+        private static readonly System.Random generator = new System.Random();
 
         public static float Range(float minInclusive, float maxInclusive)
         {
-            return minInclusive + (maxInclusive - minInclusive) * value;
+            return minInclusive + (maxInclusive - minInclusive) * (generator.Next(Steps + 1) / (float)Steps);
         }
 
         public static int Range(int minInclusive, int maxExclusive)

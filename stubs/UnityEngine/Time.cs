@@ -10,30 +10,9 @@ namespace UnityEngine
             get { return Engine.inFixedStep ? Engine.fixedDeltaTime : Engine.deltaTime; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return Engine.unscaledDeltaTime; }
-        }
-
-        public static float time
-        {
-            get { return (float)Engine.time; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)Engine.unscaledTime; }
-        }
-
-        public static int frameCount
-        {
-            get { return Engine.frameCount; }
-        }
-
-        public static float fixedDeltaTime
-        {
-            get { return Engine.fixedDeltaTime; }
-            set { Engine.fixedDeltaTime = value > 0.0001f ? value : 0.0001f; }
         }
 
         public static float timeScale
