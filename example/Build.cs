@@ -76,6 +76,16 @@ namespace Example
             return go;
         }
 
+        /// <summary>Buttons on one parent wired to one script, each given as "Name:method".</summary>
+        public static void Buttons(Transform parent, Component target, params string[] buttons)
+        {
+            foreach (string button in buttons)
+            {
+                string[] parts = button.Split(':');
+                Button(parent, parts[0], target, parts[1]);
+            }
+        }
+
         public static OnClickWiring Wire(GameObject button, Component target, string method, GameObject argument = null, string release = null)
         {
             OnClickWiring wiring = button.AddComponent<OnClickWiring>();

@@ -291,10 +291,8 @@ namespace Example
             GamePlayListineer play = panels.AddComponent<GamePlayListineer>();
             play.hubPanel = Build.Obj("HubPanel", T(panels));
             HubListineer hub = play.hubPanel.AddComponent<HubListineer>();
-            Build.Button(T(play.hubPanel), "Rate", hub, "showRateButton");
-            Build.Button(T(play.hubPanel), "Fail", hub, "showFailButton");
-            Build.Button(T(play.hubPanel), "Pause", hub, "showPauseButton");
-            Build.Button(T(play.hubPanel), "Win", hub, "showWinButton");
+            Build.Buttons(T(play.hubPanel), hub,
+                "Rate:showRateButton", "Fail:showFailButton", "Pause:showPauseButton", "Win:showWinButton");
             play.pausedPanel = Build.Obj("PausedPanel", T(panels));
             Menus.PauseButtons(play.pausedPanel, play.pausedPanel.AddComponent<PauseListineer>());
             play.loadingPanel = Build.Obj("LoadingPanel", T(panels));
@@ -302,10 +300,9 @@ namespace Example
             play.failPanel = Build.Obj("FailPanel", T(panels));
             FailListineer fail = play.failPanel.AddComponent<FailListineer>();
             Build.Label(T(play.failPanel), "Title", "You lost");
-            Build.Button(T(play.failPanel), "Restart", fail, "restartButtonClicked");
-            Build.Button(T(play.failPanel), "Home", fail, "homeButtonClicked");
-            Build.Button(T(play.failPanel), "FreeCoins", fail, "freeCoinsButtonClicked");
-            Build.Button(T(play.failPanel), "MoreGames", fail, "moreGamesButtonClicked");
+            Build.Buttons(T(play.failPanel), fail,
+                "Restart:restartButtonClicked", "Home:homeButtonClicked", "FreeCoins:freeCoinsButtonClicked",
+                "MoreGames:moreGamesButtonClicked");
             play.rateusPanel = Build.Obj("RateUsPanel", T(panels));
             RateUsListineer rate = play.rateusPanel.AddComponent<RateUsListineer>();
             Build.Label(T(play.rateusPanel), "Title", "Rate us");
@@ -314,11 +311,9 @@ namespace Example
             play.winPanel = Build.Obj("WinPanel", T(panels));
             WinListineer win = play.winPanel.AddComponent<WinListineer>();
             Build.Label(T(play.winPanel), "Title", "You won");
-            Build.Button(T(play.winPanel), "Next", win, "nextButtonClicked");
-            Build.Button(T(play.winPanel), "Restart", win, "restartButtonClicked");
-            Build.Button(T(play.winPanel), "Home", win, "homeButtonClicked");
-            Build.Button(T(play.winPanel), "FreeCoins", win, "freeCoinsButtonClicked");
-            Build.Button(T(play.winPanel), "MoreGames", win, "moreGamesButtonClicked");
+            Build.Buttons(T(play.winPanel), win,
+                "Next:nextButtonClicked", "Restart:restartButtonClicked", "Home:homeButtonClicked",
+                "FreeCoins:freeCoinsButtonClicked", "MoreGames:moreGamesButtonClicked");
 
             // Other cameras and the stadium around the pitch.
             GameObject cameras = Build.Obj("CameraSwitch");

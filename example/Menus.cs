@@ -132,10 +132,9 @@ namespace Example
         static void SettingButtons(Transform panel, SettingListineer setting)
         {
             Build.Label(panel, "Title", "Settings");
-            Build.Button(panel, "Sound", setting, "soundButtonClicked");
-            Build.Button(panel, "Close", setting, "closeSettingButtonClicked");
-            Build.Button(panel, "FreeCoins", setting, "freeCoinsButtonClicked");
-            Build.Button(panel, "MoreGames", setting, "moreGamesButtonClicked");
+            Build.Buttons(panel, setting,
+                "Sound:soundButtonClicked", "Close:closeSettingButtonClicked",
+                "FreeCoins:freeCoinsButtonClicked", "MoreGames:moreGamesButtonClicked");
         }
 
         static GameObject Setting()
@@ -202,9 +201,7 @@ namespace Example
                 Build.Wire(s.regionTeams[i], s, "SelectCountry", s.regionTeams[i]);
             }
             s.instructionLabel = Build.Label(T(root), "Instruction");
-            Build.Button(T(root), "WatchVideo", s, "watchVideoButton");
-            Build.Button(T(root), "PromoGame", s, "openPromoGame");
-            Build.Button(T(root), "Back", s, "backButtonClicked");
+            Build.Buttons(T(root), s, "WatchVideo:watchVideoButton", "PromoGame:openPromoGame", "Back:backButtonClicked");
             GameObject challenge = Build.Obj("ChallengeMode", T(root));
             ChallengeMordeListener c = challenge.AddComponent<ChallengeMordeListener>();
             Build.Button(T(challenge), "Refresh", c, "ChallengeMode");
@@ -287,9 +284,7 @@ namespace Example
             s.Speed = Build.Picture(T(root), "SpeedBar");
             s.Attack = Build.Picture(T(root), "AttackBar");
             s.Power = Build.Picture(T(root), "KickBar");
-            Build.Button(T(root), "ColorUp", s, "colorUp");
-            Build.Button(T(root), "ColorDown", s, "colorDown");
-            Build.Button(T(root), "Back", s, "BackButtonClicked");
+            Build.Buttons(T(root), s, "ColorUp:colorUp", "ColorDown:colorDown", "Back:BackButtonClicked");
             GameObject flags = Build.Obj("Countries", T(root));
             s.countryFlag = new GameObject[12];
             for (int i = 0; i < s.countryFlag.Length; i++)
@@ -372,11 +367,9 @@ namespace Example
         public static void PauseButtons(GameObject panel, PauseListineer s)
         {
             Build.Label(T(panel), "Title", "Paused");
-            Build.Button(T(panel), "Resume", s, "resumeButtonClicked");
-            Build.Button(T(panel), "Restart", s, "restartButtonClicked");
-            Build.Button(T(panel), "Home", s, "homeButtonClicked");
-            Build.Button(T(panel), "FreeCoins", s, "freeCoinsButtonClicked");
-            Build.Button(T(panel), "MoreGames", s, "moreGamesButtonClicked");
+            Build.Buttons(T(panel), s,
+                "Resume:resumeButtonClicked", "Restart:restartButtonClicked", "Home:homeButtonClicked",
+                "FreeCoins:freeCoinsButtonClicked", "MoreGames:moreGamesButtonClicked");
         }
 
         static GameObject Alert()
@@ -417,12 +410,9 @@ namespace Example
             s.AttackOpponentLabel = Build.Label(T(other), "AttackLabel");
             s.DefenceOpponent = Build.Bar(T(other), "Defence");
             s.DefenceOppnentLabel = Build.Label(T(other), "DefenceLabel");
-            Build.Button(T(other), "Up", s, "buttonUpClicked");
-            Build.Button(T(other), "Down", s, "buttonDownClicked");
-            Build.Button(T(other), "TeamUp", s, "ChangeTeamUp");
-            Build.Button(T(other), "TeamDown", s, "ChangeTeamDown");
-            Build.Button(T(other), "Choose", s, "updateTeam");
-            Build.Button(T(other), "Buy", s, "buyButtonClicked");
+            Build.Buttons(T(other), s,
+                "Up:buttonUpClicked", "Down:buttonDownClicked", "TeamUp:ChangeTeamUp",
+                "TeamDown:ChangeTeamDown", "Choose:updateTeam", "Buy:buyButtonClicked");
             s.playerPriceLabel = Build.Label(T(other), "Price");
             s.currentRegion = Build.Label(T(root), "Region");
             Build.Button(T(root), "ChangeRegion", s, "changeRegion");
@@ -475,12 +465,9 @@ namespace Example
             s.wcGroupB = GroupRows(T(s.gB));
             s.wcGroupC = GroupRows(T(s.gC));
             s.wcGroupD = GroupRows(T(s.gD));
-            Build.Button(T(root), "ShowA", s, "groupA");
-            Build.Button(T(root), "ShowB", s, "groupB");
-            Build.Button(T(root), "ShowC", s, "groupC");
-            Build.Button(T(root), "ShowD", s, "groupD");
-            Build.Button(T(root), "Next", s, "nextButtonClicked");
-            Build.Button(T(root), "Back", s, "backButtonClicked");
+            Build.Buttons(T(root), s,
+                "ShowA:groupA", "ShowB:groupB", "ShowC:groupC", "ShowD:groupD", "Next:nextButtonClicked",
+                "Back:backButtonClicked");
             s.resetWC = Build.Label(T(Build.Button(T(root), "Reset", s, "resetWorldCup")), "Caption", "Reset All");
             return root;
         }
@@ -582,9 +569,9 @@ namespace Example
             UILeaguaeMatchEndMenuManager s;
             GameObject root = Menu("LeagueSummary", out s);
             s.menuTitleLabel = Build.Label(T(root), "Title", "League");
-            Build.Button(T(root), "NextMatch", s, "nextMatchButtonClicked");
-            Build.Button(T(root), "Restart", s, "restartButtonClicked");
-            Build.Button(T(root), "Quit", s, "QuitMatchButtonClicked");
+            Build.Buttons(T(root), s,
+                "NextMatch:nextMatchButtonClicked", "Restart:restartButtonClicked",
+                "Quit:QuitMatchButtonClicked");
             Build.Fill(s);
             return root;
         }

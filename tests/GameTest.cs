@@ -167,6 +167,12 @@ namespace Tests
         {
             GameModeManager.mode = mode;
             Run("open versusMenu");
+            StartFromVersus();
+        }
+
+        /// <summary>Match time 1 on the open versus menu, then start and kick off.</summary>
+        protected static void StartFromVersus()
+        {
             Run("click TimeDown");
             Run("click TimeDown");
             Run("click StartMatch");
@@ -174,6 +180,15 @@ namespace Tests
             Run("click CutSceneButton");
             Run("click Pass");
             Assert.Equal(CoreGame.InGameState.PLAYING, Game.GetState());
+        }
+
+        /// <summary>Full time with the own team's goals set, and the summary a moment later.</summary>
+        protected static void FullTime(int ownGoals)
+        {
+            Game.score_local = ownGoals;
+            CoreGame.gameTime = 60;
+            Game.gamefinished();
+            Run("wait 2.5");
         }
 
         /// <summary>Lets the match run half a second at a time, kicking off again after each goal,

@@ -53,15 +53,8 @@ namespace Tests
             Run("click LeagueMenu/Next");
             string opponent = GameConstants.leaguaeOppenentTeam;
             Assert.Equal(opponent, TextOf("Opponent/Team"));
-            Run("click TimeDown");
-            Run("click TimeDown");
-            Run("click StartMatch");
-            Run("click CutSceneButton");
-            Run("click Pass");
-            Game.score_local = 2;
-            CoreGame.gameTime = 60;
-            Game.gamefinished();
-            Run("wait 2.5");
+            StartFromVersus();
+            FullTime(2);
             Assert.Equal("Summary", TextOf("SummaryMenu/Round"));
             Run("click Continue");
             Assert.Equal("100", TextOf("LeagueSummary/coinsEarn"));

@@ -45,15 +45,8 @@ namespace Tests
             Gone("GroupA");
             Run("click WorldCupMenu/Next");
             Assert.Equal("Japan", TextOf("Opponent/Team"));
-            Run("click TimeDown");
-            Run("click TimeDown");
-            Run("click StartMatch");
-            Run("click CutSceneButton");
-            Run("click Pass");
-            Game.score_local = 1;
-            CoreGame.gameTime = 60;
-            Game.gamefinished();
-            Run("wait 2.5");
+            StartFromVersus();
+            FullTime(1);
             Run("click Continue");
             Assert.Equal(" Winner ", TextOf("WcCollectCoins/bonusLabel"));
             Assert.Equal("100", TextOf("WcCollectCoins/coinsEarn"));
