@@ -262,7 +262,7 @@ namespace UnityEngine
             }
         }
 
-        private static void RunStarts()
+        internal static void RunStarts()
         {
             for (int round = 0; round < 100 && startQueue.Count > 0; round++)
             {

@@ -97,6 +97,13 @@ namespace UnityEngine
             Engine.Step();
         }
 
+        // Start for the scripts made during the last frame, as Unity runs it before the next frame's
+        // input: the host calls it before it delivers a command.
+        public static void RunPendingStarts()
+        {
+            Engine.RunStarts();
+        }
+
         public static void RunFrames(int n)
         {
             for (int i = 0; i < n; i++)

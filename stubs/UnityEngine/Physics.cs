@@ -371,7 +371,9 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (!Overlap(boxes[i], boxes[j], out Vector3 normal, out float depth, out Vector3 point))
+                    Vector3 velocityA = bodyA != null ? bodyA.velocity : Vector3.zero;
+                    Vector3 velocityB = bodyB != null ? bodyB.velocity : Vector3.zero;
+                    if (!Overlap(boxes[i], boxes[j], velocityA - velocityB, out Vector3 normal, out float depth, out Vector3 point))
                     {
                         continue;
                     }
@@ -384,8 +386,6 @@ namespace UnityEngine
                         messages.Add(() => SendTrigger(a, b, message));
                         continue;
                     }
-                    Vector3 velocityA = bodyA != null ? bodyA.velocity : Vector3.zero;
-                    Vector3 velocityB = bodyB != null ? bodyB.velocity : Vector3.zero;
                     if (Resolve(bodyA, bodyB, normal, depth))
                     {
                         boxes[i] = a.bounds;
@@ -445,8 +445,10 @@ namespace UnityEngine
             return false;
         }
 
-        // Overlap of two boxes; the normal is the shallowest axis, pointing from b towards a.
-        private static bool Overlap(Bounds a, Bounds b, out Vector3 normal, out float depth, out Vector3 point)
+        // Overlap of two boxes; the normal is the shallowest axis, pointing from b towards a. When one
+        // box lies wholly inside the other, it is the face that a came in by, found from the relative
+        // velocity (a's less b's), and the depth takes a back out through that face.
+        private static bool Overlap(Bounds a, Bounds b, Vector3 velocity, out Vector3 normal, out float depth, out Vector3 point)
         {
             Vector3 aMin = a.min, aMax = a.max, bMin = b.min, bMax = b.max;
             float ox = Math.Min(aMax.x, bMax.x) - Math.Max(aMin.x, bMin.x);
@@ -460,6 +462,20 @@ namespace UnityEngine
                 return false;
             }
             Vector3 delta = a.center - b.center;
+            bool inside = ox >= Math.Min(a.size.x, b.size.x) - Touching && oy >= Math.Min(a.size.y, b.size.y) - Touching
+                && oz >= Math.Min(a.size.z, b.size.z) - Touching;
+            if (inside && velocity != Vector3.zero)
+            {
+                // Going back along the velocity, a leaves b first through the face it came in by.
+                float dx = velocity.x < 0f ? bMax.x - aMin.x : aMax.x - bMin.x;
+                float dy = velocity.y < 0f ? bMax.y - aMin.y : aMax.y - bMin.y;
+                float dz = velocity.z < 0f ? bMax.z - aMin.z : aMax.z - bMin.z;
+                float tx = dx / Math.Abs(velocity.x), ty = dy / Math.Abs(velocity.y), tz = dz / Math.Abs(velocity.z);
+                ox = tx <= ty && tx <= tz ? dx : float.MaxValue;
+                oy = ox == float.MaxValue && ty <= tz ? dy : float.MaxValue;
+                oz = ox == float.MaxValue && oy == float.MaxValue ? dz : float.MaxValue;
+                delta = Vector3.zero - velocity;
+            }
             if (ox <= oy && ox <= oz)
             {
                 normal = new Vector3(delta.x >= 0f ? 1f : -1f, 0f, 0f);
