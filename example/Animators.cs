@@ -35,15 +35,18 @@ namespace Example
             state.AddEvent(0.98f, "stopAnimation", "action");
         }
 
-        /// <summary>The match keeper's dives and block; the practice keeper also throws.</summary>
-        public static void Keeper(Animator animator, bool throws)
+        /// <summary>The keeper's dives and block: the match keeper's run NewSmb on its GoalKeeper;
+        /// the practice keeper (GoalKeeperScript) has none and also throws, with ThrowSmb.</summary>
+        public static void Keeper(Animator animator, bool practice)
         {
             RuntimeAnimatorController c = new RuntimeAnimatorController { name = "Keeper" };
             c.AddState("idle", 1f, true);
-            c.AddState("JumpLeft", 1.2f, false, "JumpLeft").AddEvent(0.6f, "_eventHitGround").AddBehaviour(new NewSmb());
-            c.AddState("JumpRight", 1.2f, false, "JumpRight").AddEvent(0.6f, "_eventHitGround").AddBehaviour(new NewSmb());
-            c.AddState("Straight", 1f, false, "Straight").AddBehaviour(new NewSmb());
-            if (throws) c.AddState("throw", 1.5f, false, "throw").AddBehaviour(new ThrowSmb());
+            AnimatorState[] dives = {
+                c.AddState("JumpLeft", 1.2f, false, "JumpLeft").AddEvent(0.6f, "_eventHitGround"),
+                c.AddState("JumpRight", 1.2f, false, "JumpRight").AddEvent(0.6f, "_eventHitGround"),
+                c.AddState("Straight", 1f, false, "Straight") };
+            if (!practice) foreach (AnimatorState dive in dives) dive.AddBehaviour(new NewSmb());
+            if (practice) c.AddState("throw", 1.5f, false, "throw").AddBehaviour(new ThrowSmb());
             c.AddState("walk", 1f, true, "walk");
             c.AddState("sideMove", 1f, true, "sideMove");
             animator.runtimeAnimatorController = c;

@@ -9,13 +9,14 @@ using UnityEngine.UI;
 
 namespace Example
 {
-    /// <summary>What a button's On Click list calls (a target component's method, or a message to
-    /// the button itself when target is null), with the editor's optional object or string
-    /// argument. Hold buttons name a release method too. Kept on the button so that Instantiate
-    /// copies it with the target remapped, as Unity does with persistent listeners.</summary>
+    /// <summary>One call of a button's On Click list (a target component's or object's method, or a
+    /// message to the button itself when target is null), with the editor's optional object or
+    /// string argument; a button with several calls holds one each, in order. Hold buttons name a
+    /// release method too. Kept on the button so that Instantiate copies it with the target
+    /// remapped, as Unity does with persistent listeners.</summary>
     public class OnClickWiring : MonoBehaviour
     {
-        public Component target;
+        public UnityEngine.Object target;
         public string method;
         public string releaseMethod;
         public GameObject objectArgument;
@@ -86,7 +87,7 @@ namespace Example
             }
         }
 
-        public static OnClickWiring Wire(GameObject button, Component target, string method, GameObject argument = null, string release = null)
+        public static OnClickWiring Wire(GameObject button, UnityEngine.Object target, string method, GameObject argument = null, string release = null)
         {
             OnClickWiring wiring = button.AddComponent<OnClickWiring>();
             wiring.target = target;

@@ -1,8 +1,8 @@
 /*
  * The typed commands, one a line, that play the game through the host: load a scene, open a
  * prefab, set a game value, click or press a button, send a message, set input, wait, and show
- * what is on screen and what is saved. Every command but wait, frames, show, match and prefs is
- * followed by one frame, so new objects have started when the next command runs.
+ * what is on screen and what is saved. Scripts made in the last frame get Start before a command,
+ * as in Unity; every command but wait, frames, show, match and prefs is followed by one frame.
  */
 using System;
 using System.Collections;
@@ -37,10 +37,11 @@ namespace Example
             "send <object> <message> [arg]     SendMessage, e.g. an animation event or InAppFailed\n" +
             "input axis <name> <value> | key <KeyCode> on|off | button <name> on|off | mouse <x> <y>\n" +
             "wait <seconds> | frames <n>  let the game run\n" +
-            "show [object]                the active objects with texts, images, sliders and buttons\n" +
+            "show [object]                the active objects with texts, images, sliders and buttons; a named\n" +
+            "                             object also with its transform, sprite, text, animation and textures\n" +
             "match                        the match state, clock, score and ball\n" +
             "prefs                        PlayerPrefs and the saved team lists\n" +
-            "quit";
+            "quit                         quit through Application.Quit";
 
         /// <summary>Runs one line; false when the session should end.</summary>
         public bool Run(string line)
@@ -53,10 +54,12 @@ namespace Example
             string[] args = words.Skip(1).ToArray();
             try
             {
+                EngineHost.RunPendingStarts();
                 switch (verb)
                 {
                     case "quit":
                     case "exit":
+                        Application.Quit();
                         return false;
                     case "help":
                         output.WriteLine(Help);
@@ -211,7 +214,7 @@ namespace Example
                 Hold(go, false);
                 return;
             }
-            Invoke(wiring, wiring.method);
+            foreach (OnClickWiring call in go.GetComponents<OnClickWiring>()) Invoke(call, call.method);
         }
 
         static void Hold(GameObject go, bool down)
@@ -304,14 +307,15 @@ namespace Example
         void Show(GameObject only)
         {
             output.WriteLine("scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", time scale " + Time.timeScale);
-            if (only != null) Show(only.transform, 0);
+            if (only != null) Show(only.transform, 0, true);
             else foreach (GameObject root in EngineHost.RootObjects) Show(root.transform, 0);
+            if (only != null) Details(only);
             foreach (string label in EngineHost.GuiLabels) output.WriteLine("gui: " + label);
         }
 
         /// <summary>Prints an active object when it has something to show (a tag, text, image,
-        /// slider, button, game script or sound playing) or a child that has.</summary>
-        bool Show(Transform t, int depth)
+        /// slider, button, game script or sound playing), a child that has, or always when named.</summary>
+        bool Show(Transform t, int depth, bool always = false)
         {
             if (!t.gameObject.activeSelf) return false;
             StringBuilder line = new StringBuilder(new string(' ', depth * 2)).Append(t.name);
@@ -324,7 +328,7 @@ namespace Example
             bool shown = false;
             for (int i = 0; i < t.childCount; i++) shown |= Show(t.GetChild(i), depth + 1);
             output = saved;
-            if (line.Length == plain && !shown) return false;
+            if (line.Length == plain && !shown && !always) return false;
             output.WriteLine(line);
             output.Write(children.ToString());
             return true;
@@ -345,6 +349,37 @@ namespace Example
             else if (c is OnClickWiring) line.Append(" -> ").Append(((OnClickWiring)c).method);
             else if (c is MonoBehaviour && c.GetType().Assembly == typeof(GameConstants).Assembly)
                 line.Append(" {").Append(c.GetType().Name).Append('}');
+        }
+
+        /// <summary>What the scene helpers change on the named object, a line each: its transform,
+        /// sprite, 3D text, the animation or animator state playing, and its scripts' material
+        /// textures.</summary>
+        void Details(GameObject go)
+        {
+            Transform t = go.transform;
+            output.WriteLine("  position " + t.position + ", rotation " + t.eulerAngles + ", scale " + t.localScale);
+            SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+            if (sprite != null) output.WriteLine("  sprite " + (sprite.sprite != null ? sprite.sprite.name : "none"));
+            TextMesh mesh = go.GetComponent<TextMesh>();
+            if (mesh != null) output.WriteLine("  text \"" + mesh.text + "\"");
+            Animation animation = go.GetComponent<Animation>();
+            string clip = animation != null ? animation.played.LastOrDefault() : null;
+            if (animation != null) output.WriteLine("  animation " + (clip != null && animation.IsPlaying(clip) ? "playing " + clip : "stopped"));
+            Animator animator = go.GetComponent<Animator>();
+            if (animator != null && animator.runtimeAnimatorController != null)
+            {
+                AnimatorStateInfo state = animator.GetCurrentAnimatorStateInfo(0);
+                output.WriteLine("  animator state " + animator.runtimeAnimatorController.states.Select(s => s.name).FirstOrDefault(state.IsName)
+                    + " at " + state.normalizedTime.ToString("0.00", CultureInfo.InvariantCulture));
+            }
+            foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+            {
+                foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    Material material = field.FieldType == typeof(Material) ? (Material)field.GetValue(script) : null;
+                    if (material != null) output.WriteLine("  " + field.Name + " texture " + (material.mainTexture != null ? material.mainTexture.name : "none"));
+                }
+            }
         }
 
         void Match()

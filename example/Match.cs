@@ -189,7 +189,7 @@ namespace Example
             core.passButtonHUDSprite = listener.Pass.GetComponent<Image>();
             core.passButtonHUDLabel = Build.Label(T(listener.Pass), "Caption", "PASS");
             listener.Kick = Build.Button(T(actions), "Kick", listener, "kickButtonPressed", null, "kickButtonReleased");
-            listener.shootPower = Build.Picture(T(listener.Kick), "Power");
+            listener.shootPower = Build.Picture(T(listener.Kick), "ShootPower");
             listener.Sprint = Build.Button(T(actions), "Sprint", listener, "sprintButtonPressed", null, "sprintButtonReleased");
             listener.sprintButton = listener.Sprint.GetComponent<Image>();
             listener.sprintBar = Build.Picture(T(listener.Sprint), "Charge");
@@ -271,9 +271,9 @@ namespace Example
                 goal.gameplayHud = gameplay;
                 goal.goalHud = goalPanel;
 
-                // Behind the goal trigger, from its back to the stand and well above the bar.
-                corners[end].transform.position = new Vector3(2.5f, 5f, side * (GoalLine + 2.45f));
-                Box(corners[end], new Vector3(30f, 10f, 2.9f), true);
+                // Behind the goal trigger, from its back to the stand and as high as the stands.
+                corners[end].transform.position = new Vector3(2.5f, 20f, side * (GoalLine + 2.45f));
+                Box(corners[end], new Vector3(30f, 40f, 2.9f), true);
                 Build.Obj("CornerLeft", T(corners[end])).transform.position = new Vector3(-8.8f, 0.11f, side * 20.9f);
                 Build.Obj("CornerRight", T(corners[end])).transform.position = new Vector3(13.8f, 0.11f, side * 20.9f);
                 Corner_Script corner = corners[end].AddComponent<Corner_Script>();
@@ -293,7 +293,7 @@ namespace Example
             HubListineer hub = play.hubPanel.AddComponent<HubListineer>();
             Build.Buttons(T(play.hubPanel), hub,
                 "Rate:showRateButton", "Fail:showFailButton", "Pause:showPauseButton", "Win:showWinButton");
-            play.pausedPanel = Build.Obj("PausedPanel", T(panels));
+            play.pausedPanel = Build.Obj("PausedPanel", T(panels), null, false);
             Menus.PauseButtons(play.pausedPanel, play.pausedPanel.AddComponent<PauseListineer>());
             play.loadingPanel = Build.Obj("LoadingPanel", T(panels));
             Build.Label(T(play.loadingPanel), "Title", "Loading...");

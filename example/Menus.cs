@@ -111,9 +111,11 @@ namespace Example
             modes.tournamentMode = Build.Label(main, "TournamentModeBadge", "Sudden death").gameObject;
             modes.worldCupMode = Build.Label(main, "WorldCupModeBadge", "World cup").gameObject;
 
-            GameObject banner = Build.Label(main, "Banner", "Play now").gameObject;
+            // The banner's animated child starts closed; the tween opens it once the menu has started.
+            GameObject banner = Build.Obj("Banner", main);
             EasyTween tween = banner.AddComponent<EasyTween>();
-            tween.rectTransform = banner;
+            tween.rectTransform = Build.Label(T(banner), "Message", "Play now").gameObject;
+            tween.rectTransform.SetActive(false);
             banner.AddComponent<ActivateOnEnable>().EasyTweenStart = tween;
 
             menu.settingPanel = Build.Obj("SettingPanel", T(root));
@@ -361,11 +363,15 @@ namespace Example
             PauseListineer s;
             GameObject root = Menu("PauseMenu", out s);
             PauseButtons(root, s);
+            // Resume's On Click also closes the menu (GameObject.SetActive(false) on its root).
+            Build.Wire(root.transform.Find("Resume").gameObject, root, "SetActive").stringArgument = "false";
             return root;
         }
 
+        /// <summary>A pause screen: its buttons, and time stopped while it is shown.</summary>
         public static void PauseButtons(GameObject panel, PauseListineer s)
         {
+            panel.AddComponent<PauseScreenTime>();
             Build.Label(T(panel), "Title", "Paused");
             Build.Buttons(T(panel), s,
                 "Resume:resumeButtonClicked", "Restart:restartButtonClicked", "Home:homeButtonClicked",

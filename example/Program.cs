@@ -3,9 +3,10 @@
  * prefabs the editor would hold, opens the Loading scene (what lives across scenes) and then
  * MainMenu, and runs the typed commands from a script file or standard input.
  *
- *   dotnet run --project example -- [script] [--save <folder>]
+ *   dotnet run --project example -- [script] [--save <folder>] [--json-ads]
  *
- * PlayerPrefs and saved tournaments go to --save, else $GAME_SAVE_DIR, else ./save.
+ * PlayerPrefs and saved tournaments go to --save, else $GAME_SAVE_DIR, else ./save. --json-ads
+ * loads the ad configuration from the bundled JSON in place of the XML.
  */
 using System;
 using System.IO;
@@ -22,6 +23,7 @@ namespace Example
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--save" && i + 1 < args.Length) save = args[++i];
+                else if (args[i] == "--json-ads") Host.JsonAds = true;
                 else if (args[i] == "--help") { Console.WriteLine(Commands.Help); return 0; }
                 else script = args[i];
             }

@@ -13,6 +13,10 @@ namespace Example
         static bool registered;
         static InstantiateMenuManager menus;
 
+        /// <summary>The ad configuration the Loading scene's loader reads: the bundled JSON
+        /// (AdloadPlistJsonData) in place of the XML (AdloadPlistData).</summary>
+        public static bool JsonAds;
+
         /// <summary>Registers the scenes and prefabs once.</summary>
         public static void Register()
         {
@@ -65,16 +69,31 @@ namespace Example
             }
 
             GameObject loader = Build.Obj("AdLoader");
-            AdloadPlistData ads = loader.AddComponent<AdloadPlistData>();
-            ads.isLocalXML = true;
-            ads.androidXmlDataFile = Resources.Load<TextAsset>("Ads/AdPlist");
-            ads.iosXmlDataFile = ads.androidXmlDataFile;
-            ads.languageDialog = Build.Label(loader.transform, "LanguageDialog", "Choose your language").gameObject;
-            ads.privacypolicyDialog = Build.Label(loader.transform, "PrivacyPolicyDialog", "Privacy policy").gameObject;
-            ads.rewardedCoinsDialog = Build.Label(loader.transform, "RewardedCoinsDialog", "Watch a video for coins").gameObject;
-            ads.languageDialog.SetActive(false);
-            ads.privacypolicyDialog.SetActive(false);
-            ads.rewardedCoinsDialog.SetActive(false);
+            GameObject language = Build.Label(loader.transform, "LanguageDialog", "Choose your language").gameObject;
+            GameObject privacy = Build.Label(loader.transform, "PrivacyPolicyDialog", "Privacy policy").gameObject;
+            GameObject coins = Build.Label(loader.transform, "RewardedCoinsDialog", "Watch a video for coins").gameObject;
+            language.SetActive(false);
+            privacy.SetActive(false);
+            coins.SetActive(false);
+            if (JsonAds)
+            {
+                AdloadPlistJsonData json = loader.AddComponent<AdloadPlistJsonData>();
+                json.isLocalJson = true;
+                json.jsonfile = Resources.Load<TextAsset>("Ads/AdJson");
+                json.languageDialog = language;
+                json.privacypolicyDialog = privacy;
+                json.rewardedCoinsDialog = coins;
+            }
+            else
+            {
+                AdloadPlistData ads = loader.AddComponent<AdloadPlistData>();
+                ads.isLocalXML = true;
+                ads.androidXmlDataFile = Resources.Load<TextAsset>("Ads/AdPlist");
+                ads.iosXmlDataFile = ads.androidXmlDataFile;
+                ads.languageDialog = language;
+                ads.privacypolicyDialog = privacy;
+                ads.rewardedCoinsDialog = coins;
+            }
             Object.Instantiate(menus.loadingMenu);
         }
 
@@ -128,10 +147,6 @@ namespace Example
             body.height = 1.8f;
             body.center = new Vector3(0, 0.9f, 0);
             Animators.Keeper(keeper.AddComponent<Animator>(), true);
-            // The dive behaviour (NewSmb) reads the match keeper's component, present but idle here.
-            GoalKeeper dives = keeper.AddComponent<GoalKeeper>();
-            dives.capsuleCollider = body;
-            dives.enabled = false;
             Build.Obj("mixamorig:RightHand", keeper.transform).transform.localPosition = new Vector3(0.3f, 1.2f, 0.2f);
             GoalKeeperScript script = keeper.AddComponent<GoalKeeperScript>();
             script.ball = ball.transform;

@@ -38,6 +38,10 @@ namespace Tests
             Gone("JoystickHint");
             Run("click Pause");
             Assert.Equal("Paused", TextOf("PauseMenu/Title"));
+            Assert.Equal(0f, Time.timeScale);
+            Run("click PauseMenu/Resume");
+            Gone("PauseMenu");
+            Assert.Equal(1f, Time.timeScale);
             Assert.Equal(1, PlayerPrefs.GetInt("MatchesPlayed"));
         }
 
@@ -129,8 +133,10 @@ namespace Tests
             Gone("PausedPanel");
             Run("click HubPanel/Pause");
             Assert.Equal("Paused", TextOf("PausedPanel/Title"));
+            Assert.Equal(0f, Time.timeScale);
             Run("click PausedPanel/Resume");
             Gone("PausedPanel");
+            Assert.Equal(1f, Time.timeScale);
             Run("click HubPanel/Rate");
             Run("click RateUsPanel/Close");
             Gone("RateUsPanel");

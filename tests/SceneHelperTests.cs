@@ -18,7 +18,7 @@ namespace Tests
             float height = Camera.main.orthographicSize * 2, width = height / Screen.height * Screen.width;
             Assert.True(size.x * background.localScale.x >= width - 0.01f && size.y * background.localScale.y >= height - 0.01f);
             Assert.True(Mathf.Abs(size.x * background.localScale.x - width) < 0.01f || Mathf.Abs(size.y * background.localScale.y - height) < 0.01f);
-            Gone("Banner");
+            Assert.Equal("Play now", TextOf("Banner/Message"));
             Run("click MoreGames");
             Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/details?id=com.example.moregames", TakeLog());
             GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
@@ -129,6 +129,7 @@ namespace Tests
             Run("click Shoot");
             Run("frames 5");
             Assert.True(Find("Ball").transform.position.z < -13f);
+            Run("frames 30");
         }
     }
 }
