@@ -64,6 +64,8 @@ public class CoreLevels : MonoBehaviour
 		if(!shouldStartCheckingUpdate && Application.loadedLevelName.Equals("Football_Match") && GameModeManager.mode == GameModeManager.GameMode.WORLDMAP){
 			shouldStartCheckingUpdate = true;
 			checkForChallangeComplete = true;
+		} else if(!Application.loadedLevelName.Equals("Football_Match")){
+			shouldStartCheckingUpdate = false;
 		}
 
 		if(shouldStartCheckingUpdate && checkForChallangeComplete && !CoreLevels.levelsArray[ControllerScript.team2].levelUnlocked){
@@ -151,6 +153,8 @@ public class CoreLevels : MonoBehaviour
 			} else {
 				this.checkForChallangeComplete=false;
 			}
+			if (levelsArray [ControllerScript.team2].levelUnlocked)
+				GameConstants.unlockItem (GameConstants.selectedContinent + "_" + (ControllerScript.team2 + 1));
 		}
 	}
 

@@ -40,6 +40,10 @@ namespace Tests
             Assert.True(CoreLevels.levelsArray[1].levelUnlocked);
             Assert.Equal("Congratulations! you Win the challenge.", TextOf("AlertDialog/Body/Description"));
             Gone("AlertDialog/Body/Close");
+            Assert.True(GameConstants.isItemUnlocked("La Liga_2"));
+            Run("load MainMenu");
+            Run("open worldMap");
+            Gone("AlertDialog");
         }
 
         [Fact]
