@@ -151,6 +151,7 @@ public class UiWorldMapMenuListener : MonoBehaviour {
 
     private void AlertDialogConfirmButtonClicked()
     {
+        AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
         if (watchVideoToUnlock == true)
         {
             GameConstants.rewardCurrentState = GameConstants.AdRewardStates.MapLevel;

@@ -57,6 +57,9 @@ namespace Tests
             Assert.False(GameConstants.isItemUnlocked("La Liga_2"));
             Run("click NoVideoDialog/Ok");
             Gone("NoVideoDialog");
+            Run("click WorldMap/2");
+            Run("click AlertDialog/Body/Ok");
+            Gone("NoVideoDialog");
         }
 
         [Fact]
