@@ -72,7 +72,7 @@ public class UiWorldMapMenuListener : MonoBehaviour {
                 {
                     GameConstants.lastCountryUnlocked = i;
                     Debug.Log("last country unlocked " + GameConstants.lastCountryUnlocked);
-                    instructionLabel.text = "Level " + GameConstants.lastCountryUnlocked + " :- [ " + CoreLevels.levelsArray[GameConstants.lastCountryUnlocked - 1].statement + " ]";
+                    instructionLabel.text = "Level " + GameConstants.lastCountryUnlocked + " :- [ " + CoreLevels.levelsArray[GameConstants.lastCountryUnlocked].statement + " ]";
                     teamLocks[i].SetActive(false);
                 
                 }

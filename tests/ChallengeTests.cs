@@ -44,6 +44,8 @@ namespace Tests
             Run("load MainMenu");
             Run("open worldMap");
             Gone("AlertDialog");
+            Run("click \"La Liga\"");
+            Assert.Equal("Level 2 :- [ Defend the goal post to win ]", TextOf("Instruction"));
         }
 
         [Fact]
