@@ -1,6 +1,7 @@
 /*
- * Shared match setup: the two teams (index into the international list and name), the region
- * lists, the session switches for sprint, power and tournament, the scene loads and the
+ * Shared match setup: the two teams (the own team by its place in its region's list, as team
+ * selection marks it, the opponent by its place in the international list; and their names), the
+ * region lists, the session switches for sprint, power and tournament, the scene loads and the
  * first-time, rating and match-time choices kept in PlayerPrefs.
  */
 using UnityEngine;
@@ -50,6 +51,29 @@ public class ControllerScript
 	public static string getTeamNameInt(int i)
 	{
 		return getArrayOfTopInternationalTeams[i];
+	}
+
+	// A region's teams as team selection and the versus menu list them; a name that is no region
+	// (the challenge map's leagues, such as "La Liga") lists every team.
+	public static string[] getRegionTeams(string region)
+	{
+		switch (region)
+		{
+			case "America": return AmericanTeams;
+			case "Africa": return AfricanTeams;
+			case "Asia": return AsianTeams;
+			case "Oceania": return OceanicTeams;
+			case "Europe": return EuropianTeams;
+			case "League": return LeagueTeams;
+			default: return getArrayOfTopInternationalTeams;
+		}
+	}
+
+	// The place in the international list (what getTeamNameInt reads) of the team at a place in a
+	// region's list.
+	public static int getTeamNumber(string region, int place)
+	{
+		return System.Array.IndexOf(getArrayOfTopInternationalTeams, getRegionTeams(region)[place]);
 	}
 
 	// A copy, since the league shuffles what it is given.

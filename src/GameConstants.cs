@@ -101,11 +101,12 @@ public class GameConstants
 		PlayerPrefs.Save();
 	}
 
-	// The own team shares its key with LevelSelectionManager's selected own team.
+	// The own team shares its key with LevelSelectionManager's selected own team. team1 is its
+	// place in its region's list, the slot team selection marks.
 	public static void loadMySelectedTeam()
 	{
 		ControllerScript.team1Name = PlayerPrefs.GetString("SELECTED_OWN_TEAM", ControllerScript.getTeamNameInt(0));
-		ControllerScript.team1 = System.Array.IndexOf(ControllerScript.getArrayOfTopInternationalTeams, ControllerScript.team1Name);
+		ControllerScript.team1 = System.Array.IndexOf(ControllerScript.getRegionTeams(ControllerScript.myRegion), ControllerScript.team1Name);
 	}
 
 	public static void saveMySelectedTeam(string teamName)

@@ -398,7 +398,7 @@ public class SelectEnemyPlayerScript : MonoBehaviour
     {
         if (GameConstants.selectedContinent.Equals("America"))
         {
-            regionTeamLimit = ControllerScript.getArrayOfTopInternationalTeams.Length;
+            regionTeamLimit = ControllerScript.AmericanTeams.Length;
         }
         else if (GameConstants.selectedContinent.Equals("Africa"))
         {
@@ -420,6 +420,10 @@ public class SelectEnemyPlayerScript : MonoBehaviour
         {
             regionTeamLimit = ControllerScript.LeagueTeams.Length;
         }
+        else
+        {
+            regionTeamLimit = ControllerScript.getArrayOfTopInternationalTeams.Length;
+        }
     }
     public void ChangeTeamUp()
     {
@@ -432,7 +436,7 @@ public class SelectEnemyPlayerScript : MonoBehaviour
         {
             opponentTeamNumber = 0;
         }
-        playerNum = opponentTeamNumber;
+        playerNum = ControllerScript.getTeamNumber(GameConstants.selectedContinent, opponentTeamNumber);
         InstantiateEnemy();
     }
     public void ChangeTeamDown()
@@ -446,7 +450,7 @@ public class SelectEnemyPlayerScript : MonoBehaviour
         {
             opponentTeamNumber = regionTeamLimit - 1;
         }
-        playerNum = opponentTeamNumber;
+        playerNum = ControllerScript.getTeamNumber(GameConstants.selectedContinent, opponentTeamNumber);
         InstantiateEnemy();
     }
 
@@ -482,8 +486,8 @@ public class SelectEnemyPlayerScript : MonoBehaviour
                 GameConstants.selectedContinent = "League";
                 break;
         }
-        opponentTeamNumber = 1;
-        playerNum = opponentTeamNumber;
+        opponentTeamNumber = 0;
+        playerNum = ControllerScript.getTeamNumber(GameConstants.selectedContinent, opponentTeamNumber);
         currentRegion.text = "" + GameConstants.selectedContinent;
         InstantiateEnemy();
     }

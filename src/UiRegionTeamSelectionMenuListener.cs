@@ -224,7 +224,7 @@ public class UiRegionTeamSelectionMenuListener : MonoBehaviour {
 
     public void SelectCountry(GameObject country)
     {
-        int cwC = int.Parse(country.name);
+        int cwC = ControllerScript.getTeamNumber(GameConstants.selectedContinent, int.Parse(country.name));
         ControllerScript.team2 = cwC;
 
         GameConstants.selectedCountry = cwC;

@@ -28,16 +28,19 @@ namespace Tests
         [Fact]
         public void TeamSelectionShowsContinentFlagsAndPicksOpponent()
         {
+            GameConstants.saveMySelectedTeam("Spain");
             Run("load TeamSelectionScene");
-            Assert.Equal("Brazil", TextOf("Countries/0/Name"));
-            Assert.Equal("USA", TextOf("Countries/5/Name"));
-            Run("click Europe");
+            Run("wait 0.1");
             Assert.Equal("Germany", TextOf("Countries/0/Name"));
             Assert.Equal("Croatia", TextOf("Countries/8/Name"));
             Gone("Countries/9");
             Assert.Equal("Europe", Find("ContinentMarker").transform.parent.name);
+            Assert.Equal("Spain", TextOf("Countries/" + Find("CurrentMarker").transform.parent.name + "/Name"));
+            Run("click America");
+            Assert.Equal("Brazil", TextOf("Countries/0/Name"));
+            Assert.Equal("USA", TextOf("Countries/5/Name"));
             Run("click Countries/3");
-            Assert.Equal(3, ControllerScript.team2);
+            Assert.Equal("Mexico", ControllerScript.getTeamNameInt(ControllerScript.team2));
             Gone("TeamSelectMenu");
             Assert.Equal("Football", TextOf("MainMenuPanel/Title"));
             Assert.Equal(1, PlayerPrefs.GetInt("isUserPlayingMatchFirstTime"));
@@ -117,8 +120,11 @@ namespace Tests
             Run("click Opponent/Up");
             Run("click Opponent/Up");
             Assert.Equal("Argentina", TextOf("Opponent/Team"));
+            Run("click Opponent/TeamDown");
             Run("click ChangeRegion");
             Assert.Equal("Africa", TextOf("Region"));
+            Run("click Opponent/TeamUp");
+            Assert.Equal("Ghana", TextOf("Opponent/Team"));
             Run("click TimeUp");
             Assert.Equal("4", TextOf("MatchTime"));
             Run("click TimeDown");
@@ -126,7 +132,7 @@ namespace Tests
             Assert.Equal(2, ControllerScript.getGamePlayTimeFactor());
             Run("click StartMatch");
             Assert.Equal("Football_Match", Scene);
-            Assert.Equal("Germany", ControllerScript.team2Name);
+            Assert.Equal("Ghana", ControllerScript.team2Name);
         }
 
         [Fact]
