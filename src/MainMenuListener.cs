@@ -1,6 +1,6 @@
 /*
  * Main menu choices shared with the menus opened from it: whether ads may show, and the opponent
- * for a quick match, drawn from teams 1 to 8 each time it is read.
+ * for a quick match, drawn from teams 1 to 8 once for each visit to the versus menu.
  */
 using UnityEngine;
 
@@ -8,8 +8,19 @@ public class MainMenuListener : MonoBehaviour
 {
 	public static bool displayAd;
 
+	static int opponent;
+	static GameObject opponentDrawnFor;
+
 	public static int randomOpponent
 	{
-		get { return Random.Range(1, 9); }
+		get
+		{
+			if (opponentDrawnFor != SelectEnemyPlayerScript.versusMenu)
+			{
+				opponentDrawnFor = SelectEnemyPlayerScript.versusMenu;
+				opponent = Random.Range(1, 9);
+			}
+			return opponent;
+		}
 	}
 }

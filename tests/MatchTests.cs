@@ -15,6 +15,12 @@ namespace Tests
         {
             GameModeManager.mode = GameModeManager.GameMode.QUICK_MATCH;
             Run("open versusMenu");
+            string drawn = TextOf("Opponent/Team");
+            for (int i = 0; i < 4; i++)
+            {
+                Run("click Opponent/Up");
+                Assert.Equal(drawn, TextOf("Opponent/Team"));
+            }
             Run("click StartMatch");
             Assert.Equal("Mission Objective", TextOf("CutSceneButton/Instruction"));
             Gone("ActionButtons");
