@@ -228,6 +228,7 @@ public class UiPlayerGymMenuScript : MonoBehaviour
     {
         if (MenuManager.subState == MenuManager.SubMenuState.VERSUS)
         {
+            MenuManager.subState = MenuManager.SubMenuState.NONE;
             SelectEnemyPlayerScript.enableMenu();
             Destroy(this.transform.root.gameObject);
         }

@@ -58,6 +58,9 @@ namespace Tests
         [Fact]
         public void GymUpgradeCostsTheShownPriceAndSaves()
         {
+            Run("open versusMenu");
+            Run("click Substitutes");
+            Run("click GymMenu/Back");
             Run("open gymMenu");
             Assert.Equal("30%", TextOf("SpeedValue"));
             int price = int.Parse(TextOf("AddSpeed/Price"));
@@ -70,7 +73,7 @@ namespace Tests
             Run("click ColorUp");
             Run("click ColorDown");
             Assert.Equal(2, GameConstants.getUniform());
-            Run("click Back");
+            Run("click GymMenu/Back");
             Gone("GymMenu");
             Assert.Equal("Football", TextOf("MainMenuPanel/Title"));
         }
