@@ -284,6 +284,7 @@ public class UiPlayerGymMenuScript : MonoBehaviour
         check++;
 
         ControllerScript.team1Name = tempTeam;
+        GameConstants.saveMySelectedTeam(tempTeam);
         string _eventName = "My Team";
         Dictionary<string, object> _params = new Dictionary<string, object>();
         _params.Add("MyTeamName_", ControllerScript.team1Name);
@@ -344,12 +345,12 @@ public class UiPlayerGymMenuScript : MonoBehaviour
     public void SelectCountry(GameObject country)
     {
         tempTeam = country.name;
-        GameConstants.saveMySelectedTeam(country.name);
         // if he selected his own team , no dialog , no reloading.No reloading because to keep match stats.
         // check >0 , if he clicked a country for the first time , then display dialog one time , if the other country is clicked , there should not be any dialog.
         if (country.name == ControllerScript.team1Name || check > 0 || (GameConstants.totalNumberOfMatchesPlayed() < 1))
         {
             ControllerScript.team1Name = country.name;
+            GameConstants.saveMySelectedTeam(country.name);
             GameConstants.wcQuitAndResetStaticVariables();
             if (GameObject.FindGameObjectWithTag("Header"))
             {

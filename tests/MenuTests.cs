@@ -102,8 +102,12 @@ namespace Tests
             Run("click Countries/Spain");
             Assert.Equal("it will lost all world cup progress. Continue anyway?", TextOf("AlertDialog/Body/Description"));
             Assert.Equal(2, PlayerPrefs.GetInt("wcMatchNumber"));
+            Run("click AlertDialog/Body/Close");
+            Assert.Equal("Brazil", PlayerPrefs.GetString("SELECTED_OWN_TEAM", "Brazil"));
+            Run("click Countries/Spain");
             Run("click AlertDialog/Body/Ok");
             Assert.Equal("Spain", ControllerScript.team1Name);
+            Assert.Equal("Spain", PlayerPrefs.GetString("SELECTED_OWN_TEAM"));
             Assert.Equal(0, PlayerPrefs.GetInt("wcMatchNumber"));
         }
 
