@@ -28,6 +28,7 @@ public class DailyRewardsScript : MonoBehaviour {
 
 	public void dayCheck(){
 		stringDate = PlayerPrefs.GetString("PlayDate",DateTime.Now.ToString());
+		PlayerPrefs.SetString("PlayDate",stringDate);
 		stringNextDate = PlayerPrefs.GetString("NextDate",DateTime.Parse(stringDate).AddDays(1).ToString());
 		nextDate = DateTime.Parse(stringNextDate);
 		oldDate = DateTime.Parse(stringDate);

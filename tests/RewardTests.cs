@@ -18,6 +18,7 @@ namespace Tests
         public void DailyRewardIsAvailableADayLaterAndClaimedOnce()
         {
             Assert.False(RewardButtonEnabled);
+            Assert.True((DateTime.Now - DateTime.Parse(PlayerPrefs.GetString("PlayDate"))).TotalMinutes < 1);
             PlayerPrefs.SetString("PlayDate", DateTime.Now.AddDays(-2).ToString());
             Restart();
             Assert.True(RewardButtonEnabled);
