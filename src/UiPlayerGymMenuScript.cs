@@ -281,6 +281,7 @@ public class UiPlayerGymMenuScript : MonoBehaviour
 
     void AlertDialogConfirmedButtonClicked()
     {
+        AlertDialogManager.AlertDialogConfirmButtonClicked -= new AlertDialogManager.OnClickEvent(AlertDialogConfirmedButtonClicked);
         check++;
 
         ControllerScript.team1Name = tempTeam;

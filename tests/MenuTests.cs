@@ -109,6 +109,10 @@ namespace Tests
             Assert.Equal("Spain", ControllerScript.team1Name);
             Assert.Equal("Spain", PlayerPrefs.GetString("SELECTED_OWN_TEAM"));
             Assert.Equal(0, PlayerPrefs.GetInt("wcMatchNumber"));
+            PlayerPrefs.SetInt("wcMatchNumber", 2);
+            Run("open alertMenu");
+            Run("click AlertDialog/Body/Ok");
+            Assert.Equal(2, PlayerPrefs.GetInt("wcMatchNumber"));
         }
 
         [Fact]
