@@ -49,7 +49,7 @@ public class GameModeManager : MonoBehaviour {
 		string[] topWinningWorldTeam = ControllerScript.getArrayOfTopInternationalTeams;
 		randomOf10 = UnityEngine.Random.Range(0, 9);
 		string team = topWinningWorldTeam[randomOf10];
-		if(!tornamentPlayingTeams.Contains(team) && !team.Equals(ControllerScript.team1))
+		if(!tornamentPlayingTeams.Contains(team) && !team.Equals(ControllerScript.team1Name))
 		{
 			tornamentPlayingTeams.Add(team);
 			Debug.Log(ControllerScript.team1+" VS "+team);

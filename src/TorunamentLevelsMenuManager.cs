@@ -43,7 +43,7 @@ public class TorunamentLevelsMenuManager : MonoBehaviour
 
     public void nextButtonClicked()
     {
-        ControllerScript.team2 = GameModeManager.tournamentMatchNumber;
+        ControllerScript.team2 = Array.IndexOf(ControllerScript.getArrayOfTopInternationalTeams, GameModeManager.tornamentPlayingTeams[GameModeManager.tournamentMatchNumber]);
         Instantiate(Resources.Load("Menus/VersusMenu"));
         Destroy(transform.root.gameObject);
     }

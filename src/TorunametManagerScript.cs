@@ -50,7 +50,7 @@ public class TorunametManagerScript: MonoBehaviour
 		string[] arrayOfTeams1 = ControllerScript.getArrayOfTopInternationalTeams;
 		int random = Random.Range(0,9);
 		string team = arrayOfTeams1[random];
-		if((!arrayOfTeams.Contains(team))&&(!team.Equals(ControllerScript.team1))){
+		if((!arrayOfTeams.Contains(team))&&(!team.Equals(ControllerScript.team1Name))){
 			arrayOfTeams.Add(team);
 			ControllerScript.team2 = random;
 			Debug.Log(ControllerScript.team1 +" VS "+ ControllerScript.team2);

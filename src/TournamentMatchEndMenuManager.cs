@@ -44,6 +44,10 @@ public class TournamentMatchEndMenuManager : MonoBehaviour {
 		
 		Time.timeScale = 1;
 		MenuManager.state = MenuManager.MenuState.VERSUS_MENU;
+		if(ControllerScript.isTorunament){
+			GameModeManager.tournamentMatchNumber++;
+			ControllerScript.team2 = System.Array.IndexOf(ControllerScript.getArrayOfTopInternationalTeams, GameModeManager.tornamentPlayingTeams[GameModeManager.tournamentMatchNumber]);
+		}
 		ControllerScript.LoadMainMenuScene();	
 	}
 	

@@ -37,31 +37,41 @@ namespace Tests
         public void QuittingQuickTournamentAsksAndReturnsToTeamSelection()
         {
             OpenTournament();
-            Run("click TournamentMenu/Back");
-            Assert.Equal("are you sure you want to quit tournament ?", TextOf("AlertDialog/Body/Description"));
-            Run("click AlertDialog/Body/Ok");
-            Gone("TournamentMenu");
-            Assert.Equal("Choose a country", TextOf("TeamSelectMenu/Title"));
-            Assert.Empty(GameModeManager.tornamentPlayingTeams);
+            for (int i = 0; i < 15; i++)
+            {
+                Assert.DoesNotContain("Brazil", GameModeManager.tornamentPlayingTeams.ToArray());
+                Run("click TournamentMenu/Back");
+                Assert.Equal("are you sure you want to quit tournament ?", TextOf("AlertDialog/Body/Description"));
+                Run("click AlertDialog/Body/Ok");
+                Gone("TournamentMenu");
+                Assert.Equal("Choose a country", TextOf("TeamSelectMenu/Title"));
+                Assert.Empty(GameModeManager.tornamentPlayingTeams);
+                Run("load TeamSelectionScene");
+            }
         }
 
         [Fact]
         public void WonTournamentMatchShowsResultAndLeadsToNextMatch()
         {
             OpenTournament();
+            Run("click TournamentMenu/Next");
             Run("load Football_Match");
             GameConstants.winner = GameConstants.Winner.PLAYER;
             GameStatsScript.ownTeamGoals = 2;
             GameStatsScript.otherTeamGoals = 1;
-            ControllerScript.team2 = 5;
             Run("open matchendQuick");
             Assert.Equal("Qualifying", TextOf("MatchEndQuick/Title"));
             Assert.Equal("Brazil", TextOf("MatchEndQuick/Team1"));
-            Assert.Equal("England", TextOf("MatchEndQuick/Team2"));
+            Assert.Equal(GameModeManager.tornamentPlayingTeams[0], TextOf("MatchEndQuick/Team2"));
             Assert.Equal("2 - 1", TextOf("MatchEndQuick/Goals"));
             Run("click MatchEndQuick/NextMatch");
             Assert.Equal("MainMenu", Scene);
             Assert.Equal("Versus", TextOf("VersusMenu/Title"));
+            Assert.Equal(GameModeManager.tornamentPlayingTeams[1], ControllerScript.getTeamNameInt(ControllerScript.team2));
+            Run("load TeamSelectionScene");
+            Assert.Equal("First Round", TextOf("TournamentMenu/Title"));
+            Gone("Match2/Lock");
+            Assert.Equal(GameModeManager.tornamentPlayingTeams[1], TextOf("Match2/Opponent/Name"));
         }
 
         [Fact]
