@@ -343,16 +343,14 @@ namespace Example
 
         static GameObject MatchEndLeague()
         {
-            LeaguaeMatchEndMenuManager s;
+            TournamentMatchEndMenuManager s;
             GameObject root = Menu("MatchEndLeague", out s);
             s.menuTitleLabel = Build.Label(T(root), "Title", "League match");
             s.team1Label = Build.Label(T(root), "Team1");
             s.team2Label = Build.Label(T(root), "Team2");
             s.goalsLabel = Build.Label(T(root), "Goals");
-            s.coinsEarn = Build.Label(T(root), "Coins");
-            s.coinsEarn.gameObject.AddComponent<NGUICountingLabelScript>();
             s.nextMatchButton = Build.Button(T(root), "NextMatch", s, "nextMatchButtonClicked");
-            s.restartButton = Build.Button(T(root), "Restart", s, "restartButtonClicked");
+            Build.Button(T(root), "Restart", s, "restartButtonClicked");
             Build.Button(T(root), "Quit", s, "QuitMatchButtonClicked");
             Build.Fill(s);
             return root;

@@ -345,6 +345,16 @@ public class GameConstants
 		isSuddenMatchWinner = PlayerPrefs.GetInt("isSuddenMatchWinner", 1);
 	}
 
+	// After a sudden-death match: a win moves on to the next match, a loss or a draw knocks the player out.
+	public static void SaveSuddenDeathTournament()
+	{
+		if (winner == Winner.PLAYER) suddenDeathMatchNumber++;
+		else isSuddenMatchWinner = 0;
+		PlayerPrefs.SetInt("suddenDeathMatchNumber", suddenDeathMatchNumber);
+		PlayerPrefs.SetInt("isSuddenMatchWinner", isSuddenMatchWinner);
+		PlayerPrefs.Save();
+	}
+
 	public static void SuddenDeathQuitAndResetStaticVariables()
 	{
 		suddenDeathMatchNumber = 1;

@@ -147,6 +147,7 @@ public class RoundUpMenuListener : MonoBehaviour
 
             if (GameModeManager.mode == GameModeManager.GameMode.SUDDEN_DEATH)
             {
+                GameConstants.SaveSuddenDeathTournament();
                 Instantiate(InstantiateMenuManager.instance.matchendLeague);
             }
             else if (GameModeManager.mode == GameModeManager.GameMode.WORLDMAP || GameModeManager.mode == GameModeManager.GameMode.QUICK_MATCH)

@@ -44,7 +44,9 @@ public class TournamentMatchEndMenuManager : MonoBehaviour {
 		
 		Time.timeScale = 1;
 		MenuManager.state = MenuManager.MenuState.VERSUS_MENU;
-		if(ControllerScript.isTorunament){
+		if(GameModeManager.mode == GameModeManager.GameMode.SUDDEN_DEATH){
+			MenuManager.state = MenuManager.MenuState.SUDDEN_DEATH_MENU;
+		}else if(ControllerScript.isTorunament){
 			GameModeManager.tournamentMatchNumber++;
 			ControllerScript.team2 = System.Array.IndexOf(ControllerScript.getArrayOfTopInternationalTeams, GameModeManager.tornamentPlayingTeams[GameModeManager.tournamentMatchNumber]);
 		}

@@ -104,6 +104,15 @@ namespace Tests
             Assert.Equal("knockout all the teams.", TextOf("SuddenDeathMenu/Message"));
             Run("click SuddenDeathMenu/Next");
             Assert.Equal("Italy", TextOf("Opponent/Team"));
+            StartFromVersus();
+            FullTime(1);
+            Run("click Continue");
+            Assert.Equal("Italy", TextOf("MatchEndLeague/Team2"));
+            Run("click MatchEndLeague/NextMatch");
+            Assert.Equal("3", TextOf("KnockedOut"));
+            Gone("Slot4/Locked");
+            Run("click SuddenDeathMenu/Next");
+            Assert.Equal("England", TextOf("Opponent/Team"));
             Run("click VersusMenu/Back");
             Run("click SuddenDeathMenu/Back");
             Gone("SuddenDeathMenu");
@@ -114,9 +123,17 @@ namespace Tests
         public void KnockedOutOfSuddenDeathResetsAfterAlert()
         {
             PlayerPrefs.SetInt("suddenDeathMatchNumber", 4);
-            PlayerPrefs.SetInt("isSuddenMatchWinner", 0);
             GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
             Run("open suddenDeath");
+            Run("click SuddenDeathMenu/Next");
+            StartFromVersus();
+            FullTime(0);
+            Run("click Continue");
+            Gone("MatchEndLeague/NextMatch");
+            Restart();
+            GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
+            Run("open suddenDeath");
+            Assert.Equal("3", TextOf("KnockedOut"));
             Assert.Equal("you are knocked out of the tournament. better luck next time", TextOf("SuddenDeathMenu/Message"));
             Run("click SuddenDeathMenu/Next");
             Assert.Equal("you lost the tournament. Do you want to reset current tournament?", TextOf("AlertDialog/Body/Description"));
