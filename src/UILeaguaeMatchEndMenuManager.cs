@@ -260,7 +260,7 @@ public class UILeaguaeMatchEndMenuManager : MonoBehaviour
     {
 
         Time.timeScale = 1;
-        if (GameConstants.leaguaeMatchNumber < 8)
+        if (GameConstants.leaguaeMatchNumber <= 8)
         {
             Debug.Log("match number exceed ");
 
@@ -346,6 +346,8 @@ public class UILeaguaeMatchEndMenuManager : MonoBehaviour
         else
         {
             Debug.Log("...... alert coin ");
+            GameConstants.neededCoins = GameConstants.coinsToRestartKnockoutMatch - GameConstants.getCoins();
+            InsufficientAmountDialogListener.descriptionText = "InSufficient Coins";
             GameObject alert = Instantiate(InstantiateMenuManager.instance.insufficientMenu) as GameObject;
             AlertDialogManager.AlertDialogConfirmButtonClicked -= new AlertDialogManager.OnClickEvent(AlertDialogDeductCoinsConfirmButonClicked);
         }

@@ -80,12 +80,12 @@ namespace Tests
         [InlineData(GameConstants.Winner.AI, 20, 0, 3)]
         public void ResultPaysCoinsAndPointsAndPlaysOtherMatches(GameConstants.Winner winner, int coins, int own, int opponent)
         {
-            LeagueMatch(0, 0, 0, winner);
+            LeagueMatch(7, 0, 0, winner);
             Run("open UILeagueSummary");
             Assert.Equal(coins.ToString(), TextOf("LeagueSummary/coinsEarn"));
             Assert.Equal(500 + coins, Coins);
             Run("click LeagueSummary/NextMatch");
-            Assert.Equal(1, PlayerPrefs.GetInt("leaguaeMatchNumber"));
+            Assert.Equal(8, PlayerPrefs.GetInt("leaguaeMatchNumber"));
             GameStorage.LoadLeaguae();
             Assert.Equal(own, Team("Brazil").pointss);
             Assert.Equal(opponent, Team("Germany").pointss);
@@ -127,7 +127,8 @@ namespace Tests
             Run("click LeagueSummary/Restart");
             Run("click AlertDialog/Body/Ok");
             Assert.Equal(20, Coins);
-            Assert.True(Find("InsufficientDialog").activeInHierarchy);
+            Assert.Equal("InSufficient Coins", TextOf("InsufficientDialog/Description"));
+            Assert.Equal("30", TextOf("InsufficientDialog/NeededCoins"));
         }
     }
 }
