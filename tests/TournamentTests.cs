@@ -31,6 +31,7 @@ namespace Tests
             Run("click TournamentMenu/Next");
             Gone("TournamentMenu");
             Assert.Equal("Versus", TextOf("VersusMenu/Title"));
+            Assert.Equal(GameModeManager.tornamentPlayingTeams[0], ControllerScript.getTeamNameInt(ControllerScript.team2));
         }
 
         [Fact]
@@ -54,15 +55,15 @@ namespace Tests
         public void WonTournamentMatchShowsResultAndLeadsToNextMatch()
         {
             OpenTournament();
-            Run("click TournamentMenu/Next");
             Run("load Football_Match");
             GameConstants.winner = GameConstants.Winner.PLAYER;
             GameStatsScript.ownTeamGoals = 2;
             GameStatsScript.otherTeamGoals = 1;
+            ControllerScript.team2 = 5;
             Run("open matchendQuick");
             Assert.Equal("Qualifying", TextOf("MatchEndQuick/Title"));
             Assert.Equal("Brazil", TextOf("MatchEndQuick/Team1"));
-            Assert.Equal(GameModeManager.tornamentPlayingTeams[0], TextOf("MatchEndQuick/Team2"));
+            Assert.Equal("England", TextOf("MatchEndQuick/Team2"));
             Assert.Equal("2 - 1", TextOf("MatchEndQuick/Goals"));
             Run("click MatchEndQuick/NextMatch");
             Assert.Equal("MainMenu", Scene);
