@@ -131,6 +131,9 @@ public class Ball : MonoBehaviour {
 				playerPressing = owner;
 			}
 			timeShootButtonPressed += Time.deltaTime;
+			if (owner && owner.tag.Equals ("PlayerTeam1")) {
+				owner.GetComponent<Player> ().barPosition = Mathf.Clamp (timeShootButtonPressed * 100f, 0f, 100f);
+			}
 		} else {
 			timeShootButtonPressed = 0;
 		}
