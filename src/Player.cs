@@ -640,6 +640,7 @@ public class Player : MonoBehaviour {
                 }
 
                 hbl.isPowerButtonPressed = false;
+                ControllerScript.powerEnabled = false;
 
 
                 if (GameModeManager.mode != GameModeManager.GameMode.TRAINING)
