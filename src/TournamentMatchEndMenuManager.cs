@@ -28,7 +28,7 @@ public class TournamentMatchEndMenuManager : MonoBehaviour {
 		}
 		
 		team1Label.text = ControllerScript.team1Name;
-		team2Label.text = ControllerScript.getTeamNameInt(ControllerScript.team2);
+		team2Label.text = ControllerScript.team2Name;
 		
 		goalsLabel.text = GameStatsScript.ownTeamGoals+" - "+GameStatsScript.otherTeamGoals;
 		

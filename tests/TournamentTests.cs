@@ -59,7 +59,7 @@ namespace Tests
             GameConstants.winner = GameConstants.Winner.PLAYER;
             GameStatsScript.ownTeamGoals = 2;
             GameStatsScript.otherTeamGoals = 1;
-            ControllerScript.team2 = 5;
+            ControllerScript.team2Name = "England";
             Run("open matchendQuick");
             Assert.Equal("Qualifying", TextOf("MatchEndQuick/Title"));
             Assert.Equal("Brazil", TextOf("MatchEndQuick/Team1"));
