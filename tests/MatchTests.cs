@@ -32,12 +32,26 @@ namespace Tests
             Assert.Equal(CoreGame.InGameState.PLAYING, Game.GetState());
             Assert.Equal("BRA", TextOf("Team1Name"));
             Assert.Equal(ControllerScript.team2Name.Substring(0, 3).ToUpper(), TextOf("Team2Name"));
-            Run("wait 3");
+            Run("wait 1");
+            Run("press Kick");
+            Run("wait 1");
+            Assert.Equal(1f, Find("ShootPower").GetComponent<UnityEngine.UI.Image>().fillAmount);
+            Run("release Kick");
+            for (int i = 0; i < 30 && Game.sphere.owner != null; i++) Run("frames 1");
+            // A tap shoots at the least power, 15.
+            Assert.True(Game.sphere.BallRigidbody.velocity.magnitude > 30f);
             Assert.NotEqual("00:00", TextOf("Clock"));
+            // The power kick is taken by the team-1 player holding the ball after the kick-off.
+            Shoot("GoalTriggerOwn");
+            PlayUntil(() => Game.GetState() == CoreGame.InGameState.PREPARE_TO_KICK_OFF, 10);
+            Run("click Pass");
+            Run("wait 1");
             Run("click ActionButtons/Power");
             Assert.Equal("2", TextOf("Power/Remaining"));
             Assert.Equal(2, GameConstants.getPowerKickRemaining());
             Assert.True(ControllerScript.powerEnabled);
+            PlayUntil(() => !ControllerScript.powerEnabled, 10);
+            Assert.True(Find("PlayerSelected").activeInHierarchy);
             Run("click Camera");
             Assert.Equal("2", TextOf("CameraView"));
             Run("click JoystickHint");
