@@ -1,6 +1,7 @@
 /*
  * Main menu choices shared with the menus opened from it: whether ads may show, and the opponent
- * for a quick match, drawn from teams 1 to 8 once for each visit to the versus menu.
+ * for a quick match, drawn from teams 1 to 8 once for each visit to the versus menu (in a quick
+ * tournament, the ladder's opponent, team2).
  */
 using UnityEngine;
 
@@ -15,6 +16,10 @@ public class MainMenuListener : MonoBehaviour
 	{
 		get
 		{
+			if (ControllerScript.isTorunament)
+			{
+				return ControllerScript.team2;
+			}
 			if (opponentDrawnFor != SelectEnemyPlayerScript.versusMenu)
 			{
 				opponentDrawnFor = SelectEnemyPlayerScript.versusMenu;

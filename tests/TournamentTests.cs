@@ -32,6 +32,7 @@ namespace Tests
             Gone("TournamentMenu");
             Assert.Equal("Versus", TextOf("VersusMenu/Title"));
             Assert.Equal(GameModeManager.tornamentPlayingTeams[0], ControllerScript.getTeamNameInt(ControllerScript.team2));
+            Assert.Equal(GameModeManager.tornamentPlayingTeams[0], TextOf("VersusMenu/Opponent/Team"));
         }
 
         [Fact]
