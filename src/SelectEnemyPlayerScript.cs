@@ -299,6 +299,7 @@ public class SelectEnemyPlayerScript : MonoBehaviour
         else if (GameModeManager.mode == GameModeManager.GameMode.WORLDCUP || GameModeManager.mode == GameModeManager.GameMode.QUARTERFINAL)
         {
             MenuManager.state = MenuManager.MenuState.WORLDCUP_MENU;
+            Instantiate(InstantiateMenuManager.instance.WorldcupMenu);
             Debug.Log("world cup ");
         }
         else if (GameModeManager.mode == GameModeManager.GameMode.MAP)

@@ -154,6 +154,10 @@ namespace Tests
             Run("click VersusMenu/Back");
             Gone("VersusMenu");
             Assert.Equal("Sudden death", TextOf("SuddenDeathMenu/Title"));
+            GameModeManager.mode = GameModeManager.GameMode.WORLDCUP;
+            Run("open versusMenu");
+            Run("click VersusMenu/Back");
+            Assert.Equal("World cup", TextOf("WorldCupMenu/Title"));
         }
 
         [Fact]
