@@ -1,6 +1,6 @@
 /*
- * Shows a won tournament match's score and flags, and grants the win reward as it starts. On
- * collect, it swaps itself for the match-end menu.
+ * Shows a won tournament match's score, flags and win reward. On collect, it swaps itself for the
+ * match-end menu, which pays the reward.
  */
 using System;
 using UnityEngine;
@@ -27,9 +27,6 @@ public class WCollectCoins : MonoBehaviour
 
 		bonusLabel.text = " Winner ";
 		coinsEarn.text = GameConstants.coinsEarnWCMatchWin.ToString ();
-		// Coins are added in Start, so every new instance pays again; e.g. 300 held plus a reward
-		// of 100 saves 400.
-		GameConstants.updateCoins (GameConstants.getCoins () + GameConstants.coinsEarnWCMatchWin);
 	}
 
 	void Update ()

@@ -86,7 +86,6 @@ public class wcEndMatchSummary : MonoBehaviour
 		}
 		else if( GameConstants.winner == GameConstants.Winner.PLAYER )
 		{
-			GameConstants.recordAMatchWon();
 			
 			coinsEarn.text = GameConstants.coinsEarnWCMatchWin.ToString();
 			

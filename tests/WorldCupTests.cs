@@ -52,6 +52,8 @@ namespace Tests
             Assert.Equal("100", TextOf("WcCollectCoins/coinsEarn"));
             Run("click Collect");
             Assert.Equal(" Winner ", TextOf("WcMatchEnd/Result"));
+            Assert.Equal(600, Coins);
+            Assert.Equal(1, GameConstants.totalNumberOfMatchesWon());
             Run("click WcMatchEnd/NextMatch");
             Assert.Equal("Match # 1", TextOf("WorldCupMenu/Match"));
 
