@@ -331,6 +331,7 @@ public class wcKnockOutStage : MonoBehaviour
                 }
             else if (GameConstants.wcknockoutMatch==3)
             {
+                    Instantiate(InstantiateMenuManager.instance.wcFinalDialog);
                     AlertDialogManager.AlertDialogConfirmButtonClicked += AlertDialogConfirmedButtonClicked;
                     AlertDialogManager.descriptionText = "it will reset current world cup progress. Continue anyway?";
                     AlertDialogManager.enableCloseButton = true;

@@ -137,8 +137,12 @@ namespace Tests
         public void WinningTheCupPaysAndClosingResets()
         {
             AfterGroupMatches(9, 4, 2, 1);
+            GameConstants.wcknockoutMatch = 3;
+            GameConstants.wcSavetournamentStaticVariablesValue();
             GameConstants.winningTeamName = "Brazil";
-            Run("open wcFinalDialog");
+            GameConstants.wcSaveWinningTeam();
+            Run("open wcknockOuts");
+            Run("click WcKnockOuts/Next");
             Assert.Equal("congratulations!!! you win the tournament.", TextOf("WcFinalDialog/Body/Description"));
             Assert.Equal(1000, Coins);
             Run("click WcFinalDialog/Body/Close");
