@@ -77,7 +77,7 @@ public class GameStorage : MonoBehaviour
 		if (File.Exists (Application.persistentDataPath + "/wcTeamInfo.dat")) {
 			BinaryFormatter bf = new BinaryFormatter (); 
 			bf.Binder = new TeamSaveBinder ();
-			FileStream file = File.Open (Application.persistentDataPath + "/wcTeamInfo.dat", FileMode.Open);
+			using FileStream file = File.Open (Application.persistentDataPath + "/wcTeamInfo.dat", FileMode.Open);
 			// The cast expects the file's root to be an ArrayList, as wcSave writes; any other
 			// root throws InvalidCastException.
 			GameConstants.wcPlayingTeams = (ArrayList)bf.Deserialize (file);
@@ -86,7 +86,6 @@ public class GameStorage : MonoBehaviour
 			for (int i = 0; i < GameConstants.wcPlayingTeams.Count; i++) {
 				tournamentTeam temp = (tournamentTeam)GameConstants.wcPlayingTeams [i];
 			}
-			file.Close ();
 		}
 
 	}
@@ -107,12 +106,11 @@ public class GameStorage : MonoBehaviour
 		if (File.Exists (Application.persistentDataPath + "/wcSuper8TeamInfo.dat")) {
 			BinaryFormatter bf = new BinaryFormatter (); 
 			bf.Binder = new TeamSaveBinder ();
-			FileStream file = File.Open (Application.persistentDataPath + "/wcSuper8TeamInfo.dat", FileMode.Open);
+			using FileStream file = File.Open (Application.persistentDataPath + "/wcSuper8TeamInfo.dat", FileMode.Open);
 			GameConstants.wcKOTeams = (ArrayList)bf.Deserialize (file);
 			for (int i = 0; i < GameConstants.wcKOTeams.Count; i++) {
 				tournamentTeam temp = (tournamentTeam)GameConstants.wcKOTeams [i];
 			}
-			file.Close ();
 		}
 	}
 
@@ -132,12 +130,11 @@ public class GameStorage : MonoBehaviour
 		if (File.Exists (Application.persistentDataPath + "/wcSFTeamInfo.dat")) {
 			BinaryFormatter bf = new BinaryFormatter (); 
 			bf.Binder = new TeamSaveBinder ();
-			FileStream file = File.Open (Application.persistentDataPath + "/wcSFTeamInfo.dat", FileMode.Open);
+			using FileStream file = File.Open (Application.persistentDataPath + "/wcSFTeamInfo.dat", FileMode.Open);
 			GameConstants.wcSFTeams = (ArrayList)bf.Deserialize (file);
 			for (int i = 0; i < GameConstants.wcSFTeams.Count; i++) {
 				tournamentTeam temp = (tournamentTeam)GameConstants.wcSFTeams [i];
 			}
-			file.Close ();
 		}
 	}
 
@@ -157,12 +154,11 @@ public class GameStorage : MonoBehaviour
 		if (File.Exists (Application.persistentDataPath + "/wcfinalTeamInfo.dat")) {
 			BinaryFormatter bf = new BinaryFormatter (); 
 			bf.Binder = new TeamSaveBinder ();
-			FileStream file = File.Open (Application.persistentDataPath + "/wcfinalTeamInfo.dat", FileMode.Open);
+			using FileStream file = File.Open (Application.persistentDataPath + "/wcfinalTeamInfo.dat", FileMode.Open);
 			GameConstants.wcFinalTeams = (ArrayList)bf.Deserialize (file);
 			for (int i = 0; i < GameConstants.wcFinalTeams.Count; i++) {
 				tournamentTeam temp = (tournamentTeam)GameConstants.wcFinalTeams [i];
 			}
-			file.Close ();
 		}
 
 	}
@@ -186,12 +182,11 @@ public class GameStorage : MonoBehaviour
 		if (File.Exists (Application.persistentDataPath + "/saveleaguage.dat")) {
 			BinaryFormatter bf = new BinaryFormatter (); 
 			bf.Binder = new TeamSaveBinder ();
-			FileStream file = File.Open (Application.persistentDataPath + "/saveleaguage.dat", FileMode.Open);
+			using FileStream file = File.Open (Application.persistentDataPath + "/saveleaguage.dat", FileMode.Open);
 			GameConstants.leaguaePlayingTeams = (ArrayList)bf.Deserialize (file);
 			for (int i = 0; i < GameConstants.leaguaePlayingTeams.Count; i++) {
 				leaguaeTeam temp = (leaguaeTeam)GameConstants.leaguaePlayingTeams [i];
 			}
-			file.Close ();
 		}
 
 	}

@@ -73,6 +73,7 @@ namespace Tests
                 new BinaryFormatter().Serialize(file, new ArrayList { new ForeignTeam() });
             }
             Assert.Throws<SerializationException>(() => GameStorage.wcLoad());
+            GameConstants.wcQuitAndResetStaticVariables();
             Assert.Throws<SerializationException>(() => new TeamSaveBinder().BindToType("System.Private.CoreLib", "System.IO.FileInfo"));
             Assert.Equal(typeof(tournamentTeam), new TeamSaveBinder().BindToType("Assembly-CSharp", "tournamentTeam"));
         }
