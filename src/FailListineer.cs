@@ -1,6 +1,6 @@
 /*
  * Button handlers for the fail panel. Restart and home first set the shared gameplay state through
- * GamePlayListineer.instance, then load a scene. The free-coins and more-games buttons only log.
+ * GamePlayListineer.instance, then load a scene. More games asks the ad controller; free coins only logs.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -37,7 +37,11 @@ public class FailListineer : MonoBehaviour
     public void moreGamesButtonClicked()
     {
         Debug.Log("moreGamesButtonClicked");
-
+        if (GameObject.FindGameObjectWithTag("UI") != null)
+        {
+            AdConstants.currentState = AdConstants.States.OnMoreGames;
+            GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+        }
     }
 
     // Update is called once per frame

@@ -41,7 +41,11 @@ public class PauseListineer : MonoBehaviour
     public void moreGamesButtonClicked()
     {
         Debug.Log("moreGamesButtonClicked");
-
+        if (GameObject.FindGameObjectWithTag("UI") != null)
+        {
+            AdConstants.currentState = AdConstants.States.OnMoreGames;
+            GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+        }
     }
     // Update is called once per frame
     void Update()

@@ -1,6 +1,6 @@
 /*
  * Settings panel buttons. Sound flips the shared flag that ControllerScript.isSoundOn reads, and close returns the
- * menu to its main state, which hides this panel. The free-coins and more-games buttons only log.
+ * menu to its main state, which hides this panel. More games asks the ad controller; free coins only logs.
  */
 using UnityEngine;
 
@@ -29,6 +29,11 @@ public class SettingListineer : MonoBehaviour
     public void moreGamesButtonClicked()
     {
         Debug.Log("moreGamesButtonClicked");
+        if (GameObject.FindGameObjectWithTag("UI") != null)
+        {
+            AdConstants.currentState = AdConstants.States.OnMoreGames;
+            GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+        }
     }
     // Update is called once per frame
     void Update()

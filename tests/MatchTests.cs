@@ -154,6 +154,7 @@ namespace Tests
             Run("click HubPanel/Pause");
             Assert.Equal("Paused", TextOf("PausedPanel/Title"));
             Assert.Equal(0f, Time.timeScale);
+            Run("click PausedPanel/MoreGames");
             Run("click PausedPanel/Resume");
             Gone("PausedPanel");
             Assert.Equal(1f, Time.timeScale);
@@ -164,6 +165,8 @@ namespace Tests
             Assert.Equal("You won", TextOf("WinPanel/Title"));
             Run("click HubPanel/Fail");
             Gone("WinPanel");
+            Run("click FailPanel/MoreGames");
+            Assert.Equal(2, TakeLog().Split("Application.OpenURL").Length - 1);
             Run("click FailPanel/Restart");
             Run("frames 1");
             Assert.Equal("Football_Match", Scene);

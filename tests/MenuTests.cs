@@ -16,6 +16,8 @@ namespace Tests
             Assert.True(Find("SettingPanel").activeInHierarchy);
             Run("click SettingPanel/Sound");
             Assert.False(ControllerScript.isSoundOn());
+            Run("click SettingPanel/MoreGames");
+            Assert.Contains("Application.OpenURL", TakeLog());
             Run("click SettingPanel/Close");
             Gone("SettingPanel");
             Run("click Shop");
