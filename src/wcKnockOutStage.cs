@@ -359,4 +359,9 @@ public class wcKnockOutStage : MonoBehaviour
             GameObject.FindGameObjectWithTag("Header").GetComponent<HeaderMenuListener>().updateCoins();
         }
     }
+
+    void OnDestroy()
+    {
+        AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmedButtonClicked;
+    }
 }

@@ -149,6 +149,10 @@ namespace Tests
             Assert.Equal(0, PlayerPrefs.GetInt("wcMatchNumber"));
             GameStorage.wcLoad();
             Assert.Empty(GameConstants.wcPlayingTeams);
+            PlayerPrefs.SetInt("wcMatchNumber", 2);
+            Run("open alertMenu");
+            Run("click AlertDialog/Body/Ok");
+            Assert.Equal(2, PlayerPrefs.GetInt("wcMatchNumber"));
         }
 
         [Fact]
