@@ -39,11 +39,10 @@ public class ControllerScript
 	{
 		get
 		{
-			if (System.Array.IndexOf(AmericanTeams, team1Name) >= 0) return "America";
-			if (System.Array.IndexOf(AfricanTeams, team1Name) >= 0) return "Africa";
-			if (System.Array.IndexOf(AsianTeams, team1Name) >= 0) return "Asia";
-			if (System.Array.IndexOf(OceanicTeams, team1Name) >= 0) return "Oceania";
-			if (System.Array.IndexOf(EuropianTeams, team1Name) >= 0) return "Europe";
+			foreach (string region in new[] { "America", "Africa", "Asia", "Oceania", "Europe" })
+			{
+				if (System.Array.IndexOf(getRegionTeams(region), team1Name) >= 0) return region;
+			}
 			return "League";
 		}
 	}

@@ -471,9 +471,10 @@ namespace UnityEngine
                 float dy = velocity.y < 0f ? bMax.y - aMin.y : aMax.y - bMin.y;
                 float dz = velocity.z < 0f ? bMax.z - aMin.z : aMax.z - bMin.z;
                 float tx = dx / Math.Abs(velocity.x), ty = dy / Math.Abs(velocity.y), tz = dz / Math.Abs(velocity.z);
-                ox = tx <= ty && tx <= tz ? dx : float.MaxValue;
-                oy = ox == float.MaxValue && ty <= tz ? dy : float.MaxValue;
-                oz = ox == float.MaxValue && oy == float.MaxValue ? dz : float.MaxValue;
+                ox = oy = oz = float.MaxValue;
+                if (tx <= ty && tx <= tz) ox = dx;
+                else if (ty <= tz) oy = dy;
+                else oz = dz;
                 delta = Vector3.zero - velocity;
             }
             if (ox <= oy && ox <= oz)
