@@ -63,6 +63,10 @@ public class UiSuddenDeathTournamentScript : MonoBehaviour
                 ControllerScript.team2 = 9;
             }
         }
+        else
+        {
+            ControllerScript.team2 = 0;
+        }
 			
         GameConstants.isSuddenMatchWinner = PlayerPrefs.GetInt("isSuddenMatchWinner", 1);
         if (ControllerScript.team2 == 0 && GameConstants.isSuddenMatchWinner == 1)

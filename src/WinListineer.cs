@@ -1,7 +1,7 @@
 /*
  * Button handlers for the win panel, matching the fail and pause panels. Restart shows the loading
- * panel and reloads the current scene, and home goes back to the hub state and loads MainMenu. The
- * next, free-coins and more-games buttons only log.
+ * panel and reloads the current scene, and home goes back to the hub state and loads MainMenu. More
+ * games asks the ad controller; the next and free-coins buttons only log.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -42,7 +42,11 @@ public class WinListineer : MonoBehaviour
     public void moreGamesButtonClicked()
     {
         Debug.Log("moreGamesButtonClicked");
-
+        if (GameObject.FindGameObjectWithTag("UI") != null)
+        {
+            AdConstants.currentState = AdConstants.States.OnMoreGames;
+            GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+        }
     }
 
     // Update is called once per frame

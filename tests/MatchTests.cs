@@ -163,10 +163,11 @@ namespace Tests
             Gone("RateUsPanel");
             Run("click HubPanel/Win");
             Assert.Equal("You won", TextOf("WinPanel/Title"));
+            Run("click WinPanel/MoreGames");
             Run("click HubPanel/Fail");
             Gone("WinPanel");
             Run("click FailPanel/MoreGames");
-            Assert.Equal(2, TakeLog().Split("Application.OpenURL").Length - 1);
+            Assert.Equal(3, TakeLog().Split("Application.OpenURL").Length - 1);
             Run("click FailPanel/Restart");
             Run("frames 1");
             Assert.Equal("Football_Match", Scene);

@@ -121,16 +121,40 @@ namespace Tests
             Assert.Equal("Football", TextOf("MainMenuPanel/Title"));
         }
 
+        /// <summary>Next on the sudden-death menu, then a match to full time and its summary's Continue.</summary>
+        private static void PlaySuddenDeathMatch(int ownGoals)
+        {
+            Run("click SuddenDeathMenu/Next");
+            StartFromVersus();
+            FullTime(ownGoals);
+            Run("click Continue");
+        }
+
+        [Fact]
+        public void EighthSuddenDeathWinCongratulatesAndOffersReset()
+        {
+            PlayerPrefs.SetInt("suddenDeathMatchNumber", 8);
+            GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
+            Run("open suddenDeath");
+            PlaySuddenDeathMatch(1);
+            Run("click MatchEndLeague/NextMatch");
+            Assert.Equal("8", TextOf("KnockedOut"));
+            Assert.Equal("congratulations!!! you have knockout all the teams.", TextOf("SuddenDeathMenu/Message"));
+            Run("click SuddenDeathMenu/Next");
+            Assert.Equal("reset the tournament? all changes will be lost.", TextOf("AlertDialog/Body/Description"));
+            Run("click AlertDialog/Body/Ok");
+            Run("frames 1");
+            Assert.False(PlayerPrefs.HasKey("suddenDeathMatchNumber"));
+            Assert.Equal("Football", TextOf("MainMenuPanel/Title"));
+        }
+
         [Fact]
         public void KnockedOutOfSuddenDeathResetsAfterAlert()
         {
             PlayerPrefs.SetInt("suddenDeathMatchNumber", 4);
             GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
             Run("open suddenDeath");
-            Run("click SuddenDeathMenu/Next");
-            StartFromVersus();
-            FullTime(0);
-            Run("click Continue");
+            PlaySuddenDeathMatch(0);
             Gone("MatchEndLeague/NextMatch");
             Restart();
             GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
