@@ -71,7 +71,7 @@ public class Camera_Script : MonoBehaviour {
 
 	}
 
-	void LateUpdateee () {
+	void LateUpdate () {
 		// The null check on the Animation component must come before IsPlaying, because owners
 		// without a legacy Animation component would otherwise throw.
 		if (ball.owner != null && ball.owner.tag == "PlayerTeam1" && ball.owner.GetComponent<Animation> () != null && ball.owner.GetComponent<Animation> ().IsPlaying ("PowerShoot")) {
@@ -108,9 +108,12 @@ public class Camera_Script : MonoBehaviour {
 						pos = new Vector3 (target.position.x + targetOffsetPos.x, target.position.y + targetOffsetPos.y+4f, target.position.z + targetOffsetPos.z);
 						Vector3 nextPos = Vector3.Slerp (oldPos, pos, 0.7f);
 						transform.position = nextPos;
-						// This rotation is applied on every pass while nobody owns the ball, so
-						// the target's orientation keeps accumulating.
-						target.transform.Rotate (90, 180, 0);
+						// The target is turned once; SmoothFollow allows it again after the
+						// first team-1 possession.
+						if (shouldChangeRotationto180) {
+							shouldChangeRotationto180 = false;
+							target.transform.Rotate (90, 180, 0);
+						}
 						transform.LookAt (target);
 					}
 				}

@@ -736,9 +736,9 @@ public class CoreGame : MonoBehaviour {
                     {
                         passButtonHUDLabel.text = "CORNER";
                         sphere.gameObject.transform.position = new Vector3(sphere.gameObject.transform.position.x, 0.18f, sphere.gameObject.transform.position.z);
-                        GameStatsScript.ownTeamCorner++;
                         if (sphere.bPassButton || sphere.bShootButton)
                         {
+                            GameStatsScript.ownTeamCorner++;
                             state = InGameState.CORNER_DOING;
                         }
                         else
@@ -748,12 +748,12 @@ public class CoreGame : MonoBehaviour {
                     else
                     {
                         sphere.gameObject.transform.position = new Vector3(sphere.gameObject.transform.position.x, 0.18f, sphere.gameObject.transform.position.z);
-                        GameStatsScript.otherTeamCorner++;
                         timeToSaqueopponentCorner -= Time.deltaTime;
 
 
                         if (timeToSaqueopponentCorner < 0)
                         {
+                            GameStatsScript.otherTeamCorner++;
                             timeToSaqueopponentCorner = 2.1f;
 
                             sphere.BallRigidbody.isKinematic = false;

@@ -70,7 +70,7 @@ public class CoreLevels : MonoBehaviour
 
 		if(shouldStartCheckingUpdate && checkForChallangeComplete && !CoreLevels.levelsArray[ControllerScript.team2].levelUnlocked){
 			if (CoreLevels.levelsArray [ControllerScript.team2].challengeType == "TimeLapse") {
-				if (goals > CoreLevels.levelsArray [ControllerScript.team2].matchGoal && timeMatch<3600f) {
+				if (goals >= CoreLevels.levelsArray [ControllerScript.team2].matchGoal && timeMatch<3600f) {
 					levelsArray [ControllerScript.team2].levelUnlocked = true;
 					levelsArray [ControllerScript.team2].isHalf = 2;
 
@@ -91,11 +91,14 @@ public class CoreLevels : MonoBehaviour
 				Instantiate (InstantiateMenuManager.instance.alertMenu);
 
 				Debug.Log ("level unlocked");
-				} else if (goals < CoreLevels.levelsArray [ControllerScript.team2].matchGoal && timeMatch > 3600f) {
+				} else if (goals < CoreLevels.levelsArray [ControllerScript.team2].matchGoal && timeMatch >= 3600f) {
 				GameConstants.matchWin = false;
 			this.checkForChallangeComplete=false;
-			AlertDialogManager.AlertDialogConfirmButtonClicked +=new AlertDialogManager.OnClickEvent(this.AlertDialogConfirmButtonClicked);
+			// Full time has already ended the match, so Ok only closes the dialog.
 			Debug.Log("...........alert menu ");
+			AlertDialogManager.descriptionText = "Time is up! you lost the challenge.";
+			AlertDialogManager.enableCloseButton = false;
+			Instantiate (InstantiateMenuManager.instance.alertMenu);
 				}
 				
 			} else if (CoreLevels.levelsArray [ControllerScript.team2].challengeType == "PASS") {
@@ -161,6 +164,7 @@ public class CoreLevels : MonoBehaviour
 	private void AlertDialogConfirmButtonClicked ()
 	{
 		Debug.Log ("onclick Event recieved in button listener");
+		AlertDialogManager.AlertDialogConfirmButtonClicked -= new AlertDialogManager.OnClickEvent (AlertDialogConfirmButtonClicked);
 		Invoke("gameEndController",3);
 		GameConstants.SuddenDeathQuitAndResetStaticVariables();
  		

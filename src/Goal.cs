@@ -49,7 +49,7 @@ public class Goal : MonoBehaviour {
 			{	
 					ingame.score_local++;
 				CoreLevels.instance.goals++;
-				Debug.Log("goal ++  for corelevel "+(CoreLevels.instance.goals++));
+				Debug.Log("goal ++  for corelevel "+CoreLevels.instance.goals);
 					GameStatsScript.ownTempTeamGoals = ingame.score_local;
                     ingame.scoredbylocal = true;
                     ingame.scoredbyvisiting = false;

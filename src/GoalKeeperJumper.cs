@@ -72,8 +72,8 @@ public class GoalKeeperJumper : MonoBehaviour {
 				float distancescoreToJumpClamp = 3f;
 				goalKeeper.distanceToJump = Mathf.Clamp(goalKeeper.distanceToJump,-distancescoreToJumpClamp,distancescoreToJumpClamp);	
 				
-			}
 			
+			// Jumps only for the shot just measured above.
 		 	if(distanceBallAndgoalkeeper > 1f && sphere.owner == null && sphere.lastBallOwner != goalKeeper.gameObject)
 			{
 				
@@ -118,6 +118,7 @@ public class GoalKeeperJumper : MonoBehaviour {
 					
 				}
 			 }
+			}
 		}	
 
 	} 

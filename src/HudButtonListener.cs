@@ -2,9 +2,9 @@
  * Connects the match HUD's on-screen buttons to gameplay. Pass and kick handlers set press flags
  * on the Ball, while sprint and power handlers change shared ControllerScript flags and the saved
  * power-kick count. Update does the per-frame work: letting joystick input start kick-off, drawing
- * the shot-power gauge and running the sprint charge cycle. Start loads team flags and fetches
- * CoreGame from the main camera only outside training, and Update and the handlers that use
- * coreGame rely on that lookup.
+ * the shot-power gauge and running the sprint charge cycle. Start fetches CoreGame from the main
+ * camera, which Update and the handlers that use coreGame rely on, and loads team flags outside
+ * training.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -250,12 +250,11 @@ public class HudButtonListener : MonoBehaviour
 
     void Start()
     {
+        coreGame = Camera.main.GetComponent<CoreGame>();
         if (GameModeManager.mode != GameModeManager.GameMode.TRAINING)
         {
             team2flag.sprite = Resources.Load<Sprite>("Flags/" + ControllerScript.team2Name);
             team1flag.sprite = Resources.Load<Sprite>("Flags/" + ControllerScript.team1Name);
-            // coreGame is set only here, so it stays unset in training mode.
-            coreGame = Camera.main.GetComponent<CoreGame>();
         }
         if (GameModeManager.mode == GameModeManager.GameMode.WORLDMAP)
         {

@@ -42,8 +42,7 @@ public class OpenChest : MonoBehaviour
             CameraShake.myCameraShake.ShakeCamera(0.6f,0.2f); 
             ChestVFX.SetActive(true);
 			// SoundEffects needs at least two clips, since indexes 0 and 1 are read.
-			Asource.clip = SoundEffects [0];
-			Asource.Play ();
+			Asource.PlayOneShot (SoundEffects [0]);
 			ChestAnim.SetTrigger ("Open");
 			Coin.SetActive (true);
 			BgVFX.SetActive (false);

@@ -169,6 +169,7 @@ public class Player : MonoBehaviour {
     public GameObject ballPositionDurningThrow;
     public Transform goalTargetKickPosition;
     public bool isWaitFor3SecondsComplete;
+    Coroutine kickOffWait;
     public GameObject groundEntryGatePosition;
 
     float playerRunningSpeed;
@@ -533,6 +534,11 @@ public class Player : MonoBehaviour {
                     {
                         right = coreGame.transform.right;
                         forward = coreGame.transform.forward;
+                    }
+                    else
+                    {
+                        right = Camera.main.transform.right;
+                        forward = Camera.main.transform.forward;
                     }
 
                     right *= Ball.fHorizontal;
@@ -974,9 +980,9 @@ public class Player : MonoBehaviour {
                     isWaitFor3SecondsComplete = false;
                     coreGame.SetState(CoreGame.InGameState.KICK_OFF);
                 }
-                else if ((gameObject.tag == "OponentTeam"))
+                else if ((gameObject.tag == "OponentTeam") && kickOffWait == null)
                 {
-                    StartCoroutine(WaitAndPrint(3));
+                    kickOffWait = StartCoroutine(WaitAndPrint(3));
                 }
                 break;
             case Player_State.SAQUE_BANDA:
@@ -1427,6 +1433,7 @@ public class Player : MonoBehaviour {
     {
         yield return new WaitForSeconds(seconds);
         isWaitFor3SecondsComplete = true;
+        kickOffWait = null;
     }
 
     IEnumerator WaitforFreeKick(int seconds)

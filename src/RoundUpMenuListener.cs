@@ -97,7 +97,7 @@ public class RoundUpMenuListener : MonoBehaviour
             GameObject uiContainer = GameObject.FindGameObjectWithTag("UI");
             if (uiContainer != null)
             {
-                AdConstants.currentState = AdConstants.States.OnHalfSummaryMenu;
+                AdConstants.currentState = AdConstants.States.OnGameOver;
                 GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
             }
         }

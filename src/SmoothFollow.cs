@@ -1,7 +1,7 @@
 /*
  * Trails the last ball owner, or the ball when there is none. It moves only once farther than
- * distance plus 1 away, then snaps to distance units behind the target's yaw at a damped height.
- * It never rotates the camera itself.
+ * distance plus 1 away, then snaps to distance units behind the target's yaw at a damped height
+ * and looks at the target.
  */
 using UnityEngine;
 
@@ -62,6 +62,9 @@ public class SmoothFollow : MonoBehaviour {
 
 		// Set the height of the camera
 		transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
+
+		// Always look at the target
+		transform.LookAt (target);
 		}
 	}
 

@@ -37,15 +37,22 @@ namespace Tests
             Run("click Pass");
             Shoot("GoalTriggerOpponent");
             Assert.Equal(1, Game.score_local);
+            Assert.Equal(1, CoreLevels.instance.goals);
             Assert.True(CoreLevels.levelsArray[1].levelUnlocked);
             Assert.Equal("Congratulations! you Win the challenge.", TextOf("AlertDialog/Body/Description"));
             Gone("AlertDialog/Body/Close");
             Assert.True(GameConstants.isItemUnlocked("La Liga_2"));
+            Run("click AlertDialog/Body/Ok");
+            Run("wait 4");
             Run("load MainMenu");
             Run("open worldMap");
             Gone("AlertDialog");
             Run("click \"La Liga\"");
             Assert.Equal("Level 2 :- [ Defend the goal post to win ]", TextOf("Instruction"));
+            // A later alert's Ok no longer ends the match that is gone.
+            Run("click WatchVideo");
+            Run("click AlertDialog/Body/Ok");
+            Run("wait 4");
         }
 
         [Fact]
@@ -82,8 +89,8 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(1, 2, 0, 0, 0, 600f, false, true, true)]
-        [InlineData(1, 0, 0, 0, 1, 3700f, false, false, false)]
+        [InlineData(1, 1, 0, 0, 0, 600f, false, true, true)]
+        [InlineData(1, 0, 0, 0, 1, 3600f, false, false, true)]
         [InlineData(4, 1, 5, 1, 0, 600f, true, true, true)]
         [InlineData(4, 1, 4, 1, 0, 600f, true, false, false)]
         [InlineData(2, 0, 0, 1, 1, 3600f, false, true, true)]

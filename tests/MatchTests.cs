@@ -33,6 +33,9 @@ namespace Tests
             Assert.Equal("BRA", TextOf("Team1Name"));
             Assert.Equal(ControllerScript.team2Name.Substring(0, 3).ToUpper(), TextOf("Team2Name"));
             Run("wait 1");
+            Vector3 camera = Find("Main Camera").transform.position;
+            Assert.NotEqual(new Vector3(2.5f, 20.6f, -8f), camera);
+            Assert.InRange(camera.x, -9f, 14f);
             Run("press Kick");
             Run("wait 1");
             Assert.Equal(1f, Find("ShootPower").GetComponent<UnityEngine.UI.Image>().fillAmount);
@@ -108,7 +111,56 @@ namespace Tests
             if (state == CoreGame.InGameState.PLAYING)
                 Assert.Equal(Find("OpponentGoalKickSpot").transform.position, Game.sphere.transform.position);
             else
+            {
                 Assert.Equal("CORNER", TextOf("Pass/Caption"));
+                Run("frames 5");
+                Assert.Equal(0, GameStatsScript.ownTeamCorner);
+                Run("click Pass");
+                Run("frames 5");
+                Assert.Equal(1, GameStatsScript.ownTeamCorner);
+            }
+        }
+
+        [Fact]
+        public void KeeperJumpsOnlyForAFastBallAndOpponentsWaitAtEachKickOff()
+        {
+            KickOff(GameModeManager.GameMode.QUICK_MATCH);
+            // After each own goal the opponents kick off once their three seconds have passed.
+            for (int goal = 0; goal < 2; goal++)
+            {
+                Shoot("GoalTriggerOpponent");
+                PlayUntil(() => Game.GetState() == CoreGame.InGameState.PREPARE_TO_KICK_OFF, 10);
+                Run("wait 2.5");
+                Assert.Equal(CoreGame.InGameState.PREPARE_TO_KICK_OFF, Game.GetState());
+                Run("wait 1");
+                Assert.NotEqual(CoreGame.InGameState.PREPARE_TO_KICK_OFF, Game.GetState());
+            }
+            // The keeper jumps for a fast ball, and not later for one resting in front of it.
+            GoalKeeper keeper = Find("GoalKeeper").GetComponent<GoalKeeper>();
+            Game.sphere.owner = null;
+            Game.sphere.lastBallOwner = Find("Opponent1");
+            Game.sphere.transform.position = new Vector3(1.5f, 0.5f, -16.5f);
+            Game.sphere.BallRigidbody.velocity = new Vector3(0, 0, -12f);
+            Run("frames 1");
+            Assert.Equal(GoalKeeper.GoalKeeper_State.JUMP, keeper.GetState());
+            Run("frames 20");
+            Game.sphere.owner = null;
+            Game.sphere.transform.position = new Vector3(4f, 0.11f, -16.5f);
+            Game.sphere.BallRigidbody.velocity = Vector3.zero;
+            keeper.SetState(GoalKeeper.GoalKeeper_State.RESTING);
+            Run("frames 3");
+            Assert.Equal(GoalKeeper.GoalKeeper_State.RESTING, keeper.GetState());
+        }
+
+        [Fact]
+        public void TrainingMatchRunsTheHud()
+        {
+            GameModeManager.mode = GameModeManager.GameMode.TRAINING;
+            Run("load Football_Match");
+            Run("click CutSceneButton");
+            Run("click Pass");
+            Run("wait 1");
+            Assert.Equal(CoreGame.InGameState.PLAYING, Game.GetState());
         }
 
         [Fact]

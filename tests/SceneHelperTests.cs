@@ -79,6 +79,14 @@ namespace Tests
             Assert.InRange(gameCamera.z, -20f, 20f);
             Transform target = Ball.share.lastBallOwner != null ? Ball.share.lastBallOwner.transform : Find("Ball").transform;
             Assert.True(Vector3.Distance(Find("FollowCamera").transform.position, target.position) <= 11.5f);
+            // The follow camera looks at a far target: the loose ball, turned sideways.
+            Transform far = Find("Ball").transform;
+            Ball.share.owner = Ball.share.lastBallOwner = null;
+            far.position = new Vector3(2.5f, 0.11f, 15f);
+            far.rotation = Quaternion.Euler(0, 90, 0);
+            Run("frames 1");
+            Transform follow = Find("FollowCamera").transform;
+            Assert.True(Vector3.Angle(follow.forward, far.position - follow.position) < 1f);
             Run("click CornerView");
             Run("frames 2");
             Vector3 ball = Find("Ball").transform.position, shadow = Find("ShadowBall").transform.position;
