@@ -13,7 +13,7 @@ public class AskLocalShield : MonoBehaviour {
 		{
 			team1 = "Argentina";
 		}
-		else{
+		{
 
 			foreach(Sprite s in shields){
 

@@ -13,7 +13,7 @@ public class AskVisitShield : MonoBehaviour {
 		{	
 			team1 = "Brazil";
 		}
-		else{
+		{
 
 			foreach(Sprite s in shields){
 

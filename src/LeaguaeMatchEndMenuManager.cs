@@ -311,6 +311,7 @@ public class LeaguaeMatchEndMenuManager : MonoBehaviour {
 	public void restartButtonClicked () {
 		Time.timeScale=1;
 		
+		AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogDeductCoinsConfirmButonClicked;
 		AlertDialogManager.AlertDialogConfirmButtonClicked += AlertDialogDeductCoinsConfirmButonClicked;
 		AlertDialogManager.descriptionText = "" +GameConstants.coinsToRestartKnockoutMatch+" "+ "coins will be deduct ";
 		AlertDialogManager.enableCloseButton = true;

@@ -79,7 +79,11 @@ public class TournamentMatchEndMenuManager : MonoBehaviour {
 
 	void QuitTournament(){
 		MenuManager.state = MenuManager.MenuState.MAIN_MENU;
-		GameConstants.SuddenDeathQuitAndResetStaticVariables();
+		if(GameModeManager.mode == GameModeManager.GameMode.SUDDEN_DEATH){
+			GameConstants.SuddenDeathQuitAndResetStaticVariables();
+		}else{
+			GameModeManager.tournamentQuitAndResetStaticVariables();
+		}
 		ControllerScript.LoadMainMenuScene();
 	}
 	private void AlertDialogConfirmButtonClicked() {

@@ -201,6 +201,7 @@ public class UiPlayerGymMenuScript : MonoBehaviour
     {
 
         GameConstants.neededCoins = difference;
+        InsufficientAmountDialogListener.AlertDialogConfirmButtonClicked -= new InsufficientAmountDialogListener.OnClickEvent(AlertDialogConfirmButtonClicked);
         InsufficientAmountDialogListener.AlertDialogConfirmButtonClicked += new InsufficientAmountDialogListener.OnClickEvent(AlertDialogConfirmButtonClicked);
         InsufficientAmountDialogListener.descriptionText = "InSufficient Coins";
         AlertDialogManager.enableCloseButton = true;
@@ -361,6 +362,7 @@ public class UiPlayerGymMenuScript : MonoBehaviour
         else
         {
 
+            AlertDialogManager.AlertDialogConfirmButtonClicked -= new AlertDialogManager.OnClickEvent(AlertDialogConfirmedButtonClicked);
             AlertDialogManager.AlertDialogConfirmButtonClicked += new AlertDialogManager.OnClickEvent(AlertDialogConfirmedButtonClicked);
 
             AlertDialogManager.descriptionText = "it will lost all world cup progress. Continue anyway?";
@@ -380,6 +382,12 @@ public class UiPlayerGymMenuScript : MonoBehaviour
     public void ClearPref()
     {
         PlayerPrefs.DeleteAll();
+    }
+
+    void OnDestroy()
+    {
+        AlertDialogManager.AlertDialogConfirmButtonClicked -= new AlertDialogManager.OnClickEvent(AlertDialogConfirmedButtonClicked);
+        InsufficientAmountDialogListener.AlertDialogConfirmButtonClicked -= new InsufficientAmountDialogListener.OnClickEvent(AlertDialogConfirmButtonClicked);
     }
 
 }

@@ -120,6 +120,7 @@ public class UiSuddenDeathTournamentScript : MonoBehaviour
         }
         else if (ControllerScript.team2 == 0 && GameConstants.isSuddenMatchWinner == 1)
         {
+            AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
             AlertDialogManager.AlertDialogConfirmButtonClicked += AlertDialogConfirmButtonClicked;
             AlertDialogManager.descriptionText = "reset the tournament? all changes will be lost.";
             AlertDialogManager.enableCloseButton = true;
@@ -128,6 +129,7 @@ public class UiSuddenDeathTournamentScript : MonoBehaviour
         }
         else
         {
+            AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
             AlertDialogManager.AlertDialogConfirmButtonClicked += AlertDialogConfirmButtonClicked;
             AlertDialogManager.descriptionText = "you lost the tournament. Do you want to reset current tournament?";
             AlertDialogManager.shouldShowCoinWidget = false;
@@ -147,6 +149,11 @@ public class UiSuddenDeathTournamentScript : MonoBehaviour
     {
         MenuManager.state = MenuManager.MenuState.MAIN_MENU;
         ControllerScript.LoadMainMenuScene();
+        AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
+    }
+
+    void OnDestroy()
+    {
         AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
     }
    

@@ -23,7 +23,7 @@ public class UiWorldMapMenuListener : MonoBehaviour {
         {
             if (GameConstants.isItemUnlocked("La Liga" + "_" + i))
             {
-                teamLocks[i - 1].SetActive(false);
+                teamLocks[i].SetActive(false);
             }
             else
             {
@@ -141,6 +141,7 @@ public class UiWorldMapMenuListener : MonoBehaviour {
 
     public void watchVideoButton()
     {
+        AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
         AlertDialogManager.AlertDialogConfirmButtonClicked += AlertDialogConfirmButtonClicked;
         AlertDialogManager.descriptionText = "Are you really want to unlock level by watching video ad?";
         watchVideoToUnlock = true;
@@ -166,6 +167,11 @@ public class UiWorldMapMenuListener : MonoBehaviour {
     public void openPromoGame()
     {
         Application.OpenURL("https://store.example/apps/details?id=com.example.promogame");
+    }
+
+    void OnDestroy()
+    {
+        AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
     }
 
 }

@@ -62,9 +62,9 @@ public class wcKnockOutStage : MonoBehaviour
         wcSemifinalTeam[1]=wcGroupStage.b2;
         wcSemifinalTeam[2]=wcGroupStage.d1;
         wcSemifinalTeam[3]=wcGroupStage.c2;
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < ControllerScript.getArrayOfTopInternationalTeams.Length; i++)
         {
-            if (wcSemifinalTeam[1] == ControllerScript.getArrayOfTopInternationalTeams[i])
+            if (wcSemifinalTeam[2] == ControllerScript.getArrayOfTopInternationalTeams[i])
             {
                 ControllerScript.team2 = i;
             }
@@ -169,6 +169,7 @@ public class wcKnockOutStage : MonoBehaviour
             Debug.Log(" tournament playing teams was null . ");
             GameConstants.wcKOTeams = new ArrayList();
         }
+        GameConstants.wcKOTeams.Clear();
 
         for (int i = 0; i < 4; i++)
         {
@@ -211,6 +212,7 @@ public class wcKnockOutStage : MonoBehaviour
             Debug.Log(" tournament playing teams was null . ");
             GameConstants.wcSFTeams = new ArrayList();
         }
+        GameConstants.wcSFTeams.Clear();
 
         for (int i = 0; i < 4; i++)
         {
@@ -233,6 +235,7 @@ public class wcKnockOutStage : MonoBehaviour
 
                 GameConstants.wcFinalTeams = new ArrayList();
             }
+            GameConstants.wcFinalTeams.Clear();
 
             for (int i = 0; i < 2; i++)
             {

@@ -69,6 +69,13 @@ namespace Tests
             Run("click WorldMap/2");
             Run("click AlertDialog/Body/Ok");
             Gone("NoVideoDialog");
+            Run("click WatchVideo");
+            Run("click WorldMap/Back");
+            Run("wait 0.2");
+            Run("load MainMenu");
+            Run("open alertMenu");
+            Run("click AlertDialog/Body/Ok");
+            Gone("NoVideoDialog");
         }
 
         [Fact]

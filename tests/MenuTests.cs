@@ -115,6 +115,16 @@ namespace Tests
             Run("open alertMenu");
             Run("click AlertDialog/Body/Ok");
             Assert.Equal(2, PlayerPrefs.GetInt("wcMatchNumber"));
+            // A gym left with its alert unanswered changes nothing at a later alert's Ok.
+            Run("click GymMenu/Back");
+            Run("open gymMenu");
+            Run("click Countries/France");
+            Run("click GymMenu/Back");
+            Run("load MainMenu");
+            Run("open alertMenu");
+            Run("click AlertDialog/Body/Ok");
+            Assert.Equal("Spain", ControllerScript.team1Name);
+            Assert.Equal(2, PlayerPrefs.GetInt("wcMatchNumber"));
         }
 
         [Fact]
@@ -146,6 +156,17 @@ namespace Tests
             Run("click StartMatch");
             Assert.Equal("Football_Match", Scene);
             Assert.Equal("Ghana", ControllerScript.team2Name);
+        }
+
+        [Fact]
+        public void MapVersusShowsOneOpponentForAHighLevel()
+        {
+            GameModeManager.mode = GameModeManager.GameMode.MAP;
+            GameConstants.MapLevelNo = 13;
+            Run("open versusMenu");
+            Assert.Equal("Germany", TextOf("Opponent/Team"));
+            Assert.Equal("Germany", Find("Opponent/Flag").GetComponent<UnityEngine.UI.Image>().sprite.name);
+            Assert.Equal("Germany", ControllerScript.team2Name);
         }
 
         [Fact]

@@ -53,7 +53,7 @@ namespace Tests
             Run("click CutSceneButton");
             Run("click Pass");
             Assert.Equal("Spain", Find("LocalShield").GetComponent<SpriteRenderer>().sprite.name);
-            Assert.Null(Find("VisitShield").GetComponent<SpriteRenderer>().sprite);
+            Assert.Equal("Brazil", Find("VisitShield").GetComponent<SpriteRenderer>().sprite.name);
             Assert.InRange(GroundTextures.TexturesNumber, 1, 5);
             Assert.StartsWith("g" + GroundTextures.TexturesNumber, Find("Stadium").GetComponent<GroundTextures>().ground.mainTexture.name);
             string dance = Find("Cheerleader1").GetComponent<Animation>().played.Single();

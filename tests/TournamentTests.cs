@@ -80,6 +80,7 @@ namespace Tests
         public void QuittingAfterTournamentMatchAsksAndGoesHome()
         {
             OpenTournament();
+            PlayerPrefs.SetInt("suddenDeathMatchNumber", 3);
             Run("load Football_Match");
             GameConstants.winner = GameConstants.Winner.AI;
             Run("open matchendQuick");
@@ -90,6 +91,8 @@ namespace Tests
             Run("frames 1");
             Assert.Equal("MainMenu", Scene);
             Assert.Equal("Football", TextOf("MainMenuPanel/Title"));
+            Assert.Empty(GameModeManager.tornamentPlayingTeams);
+            Assert.Equal(3, PlayerPrefs.GetInt("suddenDeathMatchNumber"));
         }
 
         [Fact]
@@ -119,6 +122,15 @@ namespace Tests
             Run("click SuddenDeathMenu/Back");
             Gone("SuddenDeathMenu");
             Assert.Equal("Football", TextOf("MainMenuPanel/Title"));
+            // A reset alert left open when the menu goes does not answer a later alert's Ok.
+            PlayerPrefs.SetInt("isSuddenMatchWinner", 0);
+            Run("open suddenDeath");
+            Run("click SuddenDeathMenu/Next");
+            Run("click SuddenDeathMenu/Back");
+            Run("load MainMenu");
+            Run("open alertMenu");
+            Run("click AlertDialog/Body/Ok");
+            Assert.Equal(4, PlayerPrefs.GetInt("suddenDeathMatchNumber"));
         }
 
         /// <summary>Next on the sudden-death menu, then a match to full time and its summary's Continue.</summary>

@@ -131,6 +131,26 @@ namespace Tests
             Assert.Equal("Brazil", TextOf("Semi1/Team"));
             Run("click WcKnockOuts/Next");
             Assert.Equal(TextOf("Opponent/Team"), GameConstants.tournamentOppenentTeam);
+            Assert.Equal(TextOf("Opponent/Team"), ControllerScript.getTeamNameInt(ControllerScript.team2));
+        }
+
+        [Fact]
+        public void FinalShowsTheFinalistsOfThisVisit()
+        {
+            AfterGroupMatches(9, 4, 2, 1);
+            GameConstants.wcknockoutMatch = 2;
+            GameConstants.wcSavetournamentStaticVariablesValue();
+            GameConstants.winningTeamName = "Brazil";
+            GameConstants.wcSaveWinningTeam();
+            Run("open wcknockOuts");
+            Assert.Equal("Brazil", Find("Final1").GetComponent<UnityEngine.UI.Image>().sprite.name);
+            // Lost the semi-final: the group D winner plays the final.
+            Run("click WcKnockOuts/Back");
+            wcGroupStage.d1 = GameConstants.winningTeamName = "Japan";
+            GameConstants.wcSaveWinningTeam();
+            Run("open wcknockOuts");
+            Assert.Equal(TextOf("Final1/Team"), Find("Final1").GetComponent<UnityEngine.UI.Image>().sprite.name);
+            Assert.Equal("Japan", TextOf("Final1/Team"));
         }
 
         [Fact]
