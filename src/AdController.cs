@@ -263,7 +263,6 @@ public class AdController : MonoBehaviour {
                 }
                 break;
         }
-        GenericSingletonClass<AnalyticsManager>.Instance.otherads(value);
     }
   
    /// <INTERNET >

@@ -95,8 +95,8 @@ public class AdloadPlistData : MonoBehaviour {
             {
                 if (waitForInternet)
                 {
-                    waitForInternet = false;
                     loadXML(www.text);
+                    waitForInternet = false;
                 }
             }
         }));

@@ -73,8 +73,8 @@ public class AdloadPlistJsonData : MonoBehaviour
     {
         if(isLocalJson)
         {
-            loadfromJson(jsonfile.text);
             adstate="LOCAL";
+            loadfromJson(jsonfile.text);
         }
         else
         {
@@ -90,9 +90,9 @@ public class AdloadPlistJsonData : MonoBehaviour
     {
         waitForInternet=true;
 
-        // Unlike the XML loader, a failed request loads the bundled JSON at once instead of
-        // waiting, and a success within the wait loads the downloaded text. Either result clears
-        // the flag, so the timeout check below is skipped.
+        // Unlike the XML loader, a failed request within the wait loads the bundled JSON at once
+        // instead of waiting, and a success within the wait loads the downloaded text. Either
+        // result clears the flag, so the timeout check below is skipped.
         StartCoroutine(checkInternetFile(delegate (bool isConnected)
         {
             if (isConnected)
@@ -104,7 +104,7 @@ public class AdloadPlistJsonData : MonoBehaviour
                     loadfromJson(www.text);
                 }
             }
-            else
+            else if (waitForInternet)
             {
                 waitForInternet=false;
                 adstate="LOCAL";
@@ -113,14 +113,14 @@ public class AdloadPlistJsonData : MonoBehaviour
             }
         }));
 
-        // If no result arrived in time the bundled file is used, and a download that succeeds
-        // later finds the flag cleared and is ignored.
+        // If no result arrived in time the bundled file is used, and a result that arrives later
+        // finds the flag cleared and is ignored.
         yield return new WaitForSeconds(timeToWieghtForLoading);
         if (waitForInternet)
         {
             waitForInternet=false;
-            loadfromJson(jsonfile.text);
             adstate="LOCAL";
+            loadfromJson(jsonfile.text);
         }
     }
 

@@ -176,7 +176,7 @@ namespace Tests
         }
 
         /// <summary>Serves the bundled ad files with the game-over count changed to 7 on
-        /// 127.0.0.1; other paths answer 404.</summary>
+        /// 127.0.0.1; other paths answer 404, /slow.json after a second and a half.</summary>
         sealed class AdServer : IDisposable
         {
             readonly HttpListener listener = new HttpListener();
@@ -205,6 +205,7 @@ namespace Tests
                     try { context = listener.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
                     string file = context.Request.Url.AbsolutePath == "/ads.xml" ? "AdPlist.xml" : context.Request.Url.AbsolutePath == "/ads.json" ? "AdJson.json" : null;
                     byte[] body = new byte[0];
+                    if (context.Request.Url.AbsolutePath == "/slow.json") Thread.Sleep(1500);
                     if (file == null) context.Response.StatusCode = 404;
                     else body = Encoding.UTF8.GetBytes(File.ReadAllText(Path.Combine(folder, file))
                         .Replace("<key>gameovercount</key>\n\t\t<string>2</string>", "<key>gameovercount</key>\n\t\t<string>7</string>")
@@ -255,6 +256,15 @@ namespace Tests
                 WaitFor(() => AdConstants.gameovercount != 0);
                 Assert.True(Time.realtimeSinceStartup - start < 4f);
                 AssertBundledValues();
+
+                // A failure after the wait has loaded the bundled file is ignored.
+                int controllers = GameObject.FindGameObjectsWithTag("UI").Length;
+                Loader<AdloadPlistJsonData>(s => { s.androidLinkJson = server.Url + "slow.json"; s.jsonfile = Resources.Load<TextAsset>("Ads/AdJson"); });
+                Run("wait 6");
+                Assert.Equal(controllers + 1, GameObject.FindGameObjectsWithTag("UI").Length);
+                Thread.Sleep(2000);
+                Run("frames 2");
+                Assert.Equal(controllers + 1, GameObject.FindGameObjectsWithTag("UI").Length);
             }
         }
     }
