@@ -89,6 +89,18 @@ namespace Tests
             Assert.Equal("Match # 1", TextOf("WorldCupMenu/Match"));
         }
 
+        /// <summary>The knockouts screen at the given knockout round, with group A won by Brazil
+        /// and the saved winning team given.</summary>
+        static void KnockoutsWonBy(string winner, int round)
+        {
+            AfterGroupMatches(9, 4, 2, 1);
+            GameConstants.wcknockoutMatch = round;
+            GameConstants.wcSavetournamentStaticVariablesValue();
+            GameConstants.winningTeamName = winner;
+            GameConstants.wcSaveWinningTeam();
+            Run("open wcknockOuts");
+        }
+
         [Fact]
         public void TopTwoOfTheGroupQualifyForKnockouts()
         {
@@ -137,12 +149,7 @@ namespace Tests
         [Fact]
         public void FinalShowsTheFinalistsOfThisVisit()
         {
-            AfterGroupMatches(9, 4, 2, 1);
-            GameConstants.wcknockoutMatch = 2;
-            GameConstants.wcSavetournamentStaticVariablesValue();
-            GameConstants.winningTeamName = "Brazil";
-            GameConstants.wcSaveWinningTeam();
-            Run("open wcknockOuts");
+            KnockoutsWonBy("Brazil", 2);
             Assert.Equal("Brazil", Find("Final1").GetComponent<UnityEngine.UI.Image>().sprite.name);
             // Lost the semi-final: the group D winner plays the final.
             Run("click WcKnockOuts/Back");
@@ -156,12 +163,7 @@ namespace Tests
         [Fact]
         public void WinningTheCupPaysAndClosingResets()
         {
-            AfterGroupMatches(9, 4, 2, 1);
-            GameConstants.wcknockoutMatch = 3;
-            GameConstants.wcSavetournamentStaticVariablesValue();
-            GameConstants.winningTeamName = "Brazil";
-            GameConstants.wcSaveWinningTeam();
-            Run("open wcknockOuts");
+            KnockoutsWonBy("Brazil", 3);
             Run("click WcKnockOuts/Next");
             Assert.Equal("congratulations!!! you win the tournament.", TextOf("WcFinalDialog/Body/Description"));
             Assert.Equal(1000, Coins);
