@@ -1,5 +1,5 @@
 /*
- * Ads (job 15): the loaders reading the bundled XML and JSON or downloading them (from a local
+ * Ads: the loaders reading the bundled XML and JSON or downloading them (from a local
  * HttpListener), the ad controller's every-Nth counts, ads-off switch and code lists, code 20 and
  * the no-video dialog, and the earn-coins menu.
  */

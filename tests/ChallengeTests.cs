@@ -1,5 +1,5 @@
 /*
- * Challenge mode (job 5): the world map and its levels, the challenge listener, the instruction
+ * Challenge mode: the world map and its levels, the challenge listener, the instruction
  * panel in a match, CoreLevels' challenge checks and LevelSelectionManager's saved unlocks.
  */
 using UnityEngine;

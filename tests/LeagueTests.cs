@@ -1,5 +1,5 @@
 /*
- * The league (job 8): table, match, summary with coins and points, the other teams' results,
+ * The league: table, match, summary with coins and points, the other teams' results,
  * the winner after the last match, restarting for coins, and the table kept between runs.
  */
 using System.Collections;

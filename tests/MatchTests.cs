@@ -1,5 +1,5 @@
 /*
- * A match (job 10) and its in-match panels (job 11): kick-off and the HUD buttons, goals and the
+ * A match and its in-match panels: kick-off and the HUD buttons, goals and the
  * goal panel, corners and goal kicks, the clock's breaks and full time with the result menu, the
  * penalty practice, and the pause, fail, win and rate-us panels.
  */

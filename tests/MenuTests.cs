@@ -1,5 +1,5 @@
 /*
- * The main menu and the menus opened from it (jobs 1 to 4): settings and shop panels, team
+ * The main menu and the menus opened from it: settings and shop panels, team
  * selection, the player gym and the versus menu, with the coins spent and refused there.
  */
 using UnityEngine;

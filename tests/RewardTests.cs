@@ -1,5 +1,5 @@
 /*
- * Daily reward (job 12), achievements and the player level, and the first-time flags (job 13).
+ * Daily reward, achievements and the player level, and the first-time flags.
  */
 using System;
 using UnityEngine;

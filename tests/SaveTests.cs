@@ -1,5 +1,5 @@
 /*
- * Saves (job 14): GameStorage writes each tournament list to its own file and reads it back, and
+ * Saves: GameStorage writes each tournament list to its own file and reads it back, and
  * TeamSaveBinder refuses a file holding a type from outside the game.
  */
 using System;

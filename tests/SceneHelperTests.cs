@@ -1,5 +1,5 @@
 /*
- * Scene helpers (job 17), each doing its small job as its scene runs: the main menu's, the
+ * Scene helpers, each doing its small job as its scene runs: the main menu's, the
  * match's, the counting labels and the penalty practice's shoot button.
  */
 using System.Linq;

@@ -1,5 +1,5 @@
 /*
- * In-app purchase (job 16): the store's result messages, sent to the main menu's StoreKit object
+ * In-app purchase: the store's result messages, sent to the main menu's StoreKit object
  * as the native store would, raise the purchase and restore events.
  */
 using System.Collections.Generic;

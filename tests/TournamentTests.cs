@@ -1,5 +1,5 @@
 /*
- * The quick tournament (job 6) and the sudden-death tournament (job 7): their menus, the match-end
+ * The quick tournament and the sudden-death tournament: their menus, the match-end
  * menu of a tournament match and the quit and reset dialogs.
  */
 using UnityEngine;

@@ -1,5 +1,5 @@
 /*
- * The world cup (job 9): groups and their points, a group match to its summary, qualification,
+ * The world cup: groups and their points, a group match to its summary, qualification,
  * knockout progress, the final and the reset, kept between runs through GameStorage.
  */
 using System.Linq;
