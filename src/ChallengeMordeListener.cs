@@ -50,29 +50,29 @@ public class ChallengeMordeListener : MonoBehaviour
     {
         // Country objects must be named with an integer; Int32.Parse throws on any other name, so
         // a button named 7 means level 7.
-        int countryName = Int32.Parse(country.name);
-        Debug.Log("country name " + countryName);
+        int countryNumber = Int32.Parse(country.name);
+        Debug.Log("country name " + countryNumber);
         CoreLevels.instance.SetLevelValues();
         // The key joins continent and number with an underscore, e.g. continent 2 and country 7
         // give 2_7.
-        if (GameConstants.isItemUnlocked(GameConstants.selectedContinent + "_" + countryName))
+        if (GameConstants.isItemUnlocked(GameConstants.selectedContinent + "_" + countryNumber))
         {
-            GameConstants.MapLevelNo = countryName;
+            GameConstants.MapLevelNo = countryNumber;
             AnalyticConstants.UpdateAnalytics();
 
             Analytics.CustomEvent("ChallengeNo.", new Dictionary<string, object>
                 {
-                      { "ChallengeNo.", countryName}
+                      { "ChallengeNo.", countryNumber}
                 });
 
-            ControllerScript.team2 = countryName;
-            GameConstants.selectedCountry = countryName;
+            ControllerScript.team2 = countryNumber;
+            GameConstants.selectedCountry = countryNumber;
             Instantiate(InstantiateMenuManager.instance.versusMenu);
             Destroy(transform.root.gameObject);
         }
         else
         {
-            GameConstants.selectedCountry = countryName;
+            GameConstants.selectedCountry = countryNumber;
             InsufficientAmountDialogListener.descriptionText = "defeat the current team first to play against me.";
             GameConstants.neededCoins = 50;
             InsufficientAmountDialogListener.enableCloseButton = true;
@@ -91,7 +91,7 @@ public class ChallengeMordeListener : MonoBehaviour
             Debug.Log("matched");
         }
 
-        ControllerScript.team2Name = ControllerScript.getTeamNameInt(countryName);
+        ControllerScript.team2Name = ControllerScript.getTeamNameInt(countryNumber);
 
         Debug.Log("random team for challenge " + ControllerScript.team2Name);
        

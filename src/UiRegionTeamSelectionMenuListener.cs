@@ -13,14 +13,14 @@ public class UiRegionTeamSelectionMenuListener : MonoBehaviour {
     public static UiRegionTeamSelectionMenuListener share;
     private int index;
     private int limit;
-    private GameObject pp;
+    private GameObject myPlayer;
     // Use this for initialization
     void Start () {
 
         if (GameObject.FindGameObjectWithTag("MyPlayer") != null)
         {
-            pp = GameObject.FindGameObjectWithTag("MyPlayer");
-            pp.SetActive(false);
+            myPlayer = GameObject.FindGameObjectWithTag("MyPlayer");
+            myPlayer.SetActive(false);
         }
 
         GameConstants.loadMySelectedTeam();
@@ -146,8 +146,8 @@ public class UiRegionTeamSelectionMenuListener : MonoBehaviour {
         }
         current.SetActive(false);
         currentContinentIndicator.SetActive(true);
-        string card = continent.name;
-        GameConstants.selectedContinent = card;
+        string continentName = continent.name;
+        GameConstants.selectedContinent = continentName;
         countryList.SetActive(true);
 
         currentContinentIndicator.transform.parent = continent.transform;
@@ -224,10 +224,10 @@ public class UiRegionTeamSelectionMenuListener : MonoBehaviour {
 
     public void SelectCountry(GameObject country)
     {
-        int cwC = ControllerScript.getTeamNumber(GameConstants.selectedContinent, int.Parse(country.name));
-        ControllerScript.team2 = cwC;
+        int countryNumber = ControllerScript.getTeamNumber(GameConstants.selectedContinent, int.Parse(country.name));
+        ControllerScript.team2 = countryNumber;
 
-        GameConstants.selectedCountry = cwC;
+        GameConstants.selectedCountry = countryNumber;
         GameConstants.loadMySelectedTeam();
         setCurrentTeamIndicator();
         ControllerScript.playedFirstTime();
@@ -236,7 +236,7 @@ public class UiRegionTeamSelectionMenuListener : MonoBehaviour {
         Invoke("setCurrentTeamIndicator", 0.1f);
         Instantiate(InstantiateMenuManager.instance.mainMenu);
 
-        Debug.Log("country name is " + (country.name) + " and number is " + cwC + " and country is " + GameConstants.selectedCountry);
+        Debug.Log("country name is " + (country.name) + " and number is " + countryNumber + " and country is " + GameConstants.selectedCountry);
     }
 
     public void backButtonClicked()
@@ -255,9 +255,9 @@ public class UiRegionTeamSelectionMenuListener : MonoBehaviour {
 
     private void OnDestroy()
     {
-        if (pp)
+        if (myPlayer)
         {
-            pp.SetActive(true);
+            myPlayer.SetActive(true);
         }
     }
 

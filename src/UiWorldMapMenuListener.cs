@@ -55,20 +55,20 @@ public class UiWorldMapMenuListener : MonoBehaviour {
     public void SelectContinent(GameObject continent)
     {
 
-        string card = continent.name;
+        string continentName = continent.name;
 
-        if (GameConstants.isItemUnlocked(card))
+        if (GameConstants.isItemUnlocked(continentName))
         {
            
             SoundEffectManager.instance.playSkitSound();
-            GameConstants.selectedContinent = card;
+            GameConstants.selectedContinent = continentName;
             CoreLevels.instance.SetLevelValues();
             limit = regionTeams.Length;
             for (int i = 1; i <= limit; i++)
             {
                 
                 teamLocks[i].SetActive(false);
-                if (GameConstants.isItemUnlocked(card + "_" + i))
+                if (GameConstants.isItemUnlocked(continentName + "_" + i))
                 {
                     GameConstants.lastCountryUnlocked = i;
                     Debug.Log("last country unlocked " + GameConstants.lastCountryUnlocked);
@@ -97,29 +97,29 @@ public class UiWorldMapMenuListener : MonoBehaviour {
     public void SelectCountry(GameObject country)
     {
         CoreLevels.instance.SetLevelValues();
-        int cwC = int.Parse(country.name);
-        GameConstants.setUnlockChallanges(cwC);
-        Debug.Log(GameConstants.selectedContinent + "_" + cwC);
-        if (GameConstants.isItemUnlocked(GameConstants.selectedContinent + "_" + cwC))
+        int countryNumber = int.Parse(country.name);
+        GameConstants.setUnlockChallanges(countryNumber);
+        Debug.Log(GameConstants.selectedContinent + "_" + countryNumber);
+        if (GameConstants.isItemUnlocked(GameConstants.selectedContinent + "_" + countryNumber))
         {
 
-            GameConstants.MapLevelNo = cwC;
+            GameConstants.MapLevelNo = countryNumber;
             AnalyticConstants.UpdateAnalytics();
 
             string myEvent = "ChallengeNo.";
             var parameters = new Dictionary<string, object>();
-            parameters["ChallengeNo"] = cwC;
+            parameters["ChallengeNo"] = countryNumber;
             Analytics.CustomEvent(myEvent, parameters);
 
-            ControllerScript.team2 = cwC;
-            GameConstants.selectedCountry = cwC;
+            ControllerScript.team2 = countryNumber;
+            GameConstants.selectedCountry = countryNumber;
 			
             Instantiate(InstantiateMenuManager.instance.versusMenu);
             Destroy(this.transform.root.gameObject);
         }
         else
         {
-            GameConstants.selectedCountry = cwC;
+            GameConstants.selectedCountry = countryNumber;
             AlertDialogManager.descriptionText = " defeat the current team first to play against me. ";
             AlertDialogManager.enableCloseButton = true;
             Instantiate(InstantiateMenuManager.instance.alertMenu);
