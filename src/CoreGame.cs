@@ -815,14 +815,14 @@ public class CoreGame : MonoBehaviour {
                 case InGameState.THROW_IN:
                     whoLastTouched = lastTouched;
 
-                    foreach (GameObject gk in players)
+                    foreach (GameObject player in players)
                     {
-                        gk.GetComponent<Player>().SetState(Player.Player_State.RESTING);
+                        player.GetComponent<Player>().SetState(Player.Player_State.RESTING);
                     }
 
-                    foreach (GameObject id in opponents)
+                    foreach (GameObject opponent in opponents)
                     {
-                        id.GetComponent<Player>().SetState(Player.Player_State.RESTING);
+                        opponent.GetComponent<Player>().SetState(Player.Player_State.RESTING);
                     }
                     sphere.owner = null;
 

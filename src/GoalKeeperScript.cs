@@ -281,18 +281,17 @@ public class GoalKeeperScript : MonoBehaviour
         // has to be over 3 units away, which triggers a save.
         if (!isBallTriggered & waitForJump < 1f && vel.magnitude > 0f && distanceBallAndgoalkeeper > 3f)
         {
-            Transform b = ball.transform;
             // Projects the ball forward along its velocity to one unit short of the keeper's
             // distance, then converts that point into the keeper's local space.
-            Vector3 ballTrajectory = b.position + vel.normalized * (distanceBallAndgoalkeeper - 1f);
+            Vector3 ballTrajectory = ball.position + vel.normalized * (distanceBallAndgoalkeeper - 1f);
             decideToJump = goalKeeper.transform.InverseTransformPoint(ballTrajectory);
             waitForJump = distanceBallAndgoalkeeper / vel.magnitude;
             // Removes any pitch or roll so that the local x and y used below are measured from an
             // upright keeper.
             goalKeeper.transform.localRotation = Quaternion.Euler(0f, goalKeeper.transform.rotation.eulerAngles.y, 0f);
             distanceToJump = decideToJump.magnitude * 3f;
-            float num = 3f;
-            goalKeeper.distanceToJump = Mathf.Clamp(goalKeeper.distanceToJump, -num, num);
+            float maxDistanceToJump = 3f;
+            goalKeeper.distanceToJump = Mathf.Clamp(goalKeeper.distanceToJump, -maxDistanceToJump, maxDistanceToJump);
             isBallTriggered = true;
         }
         if (isBallTriggered)
@@ -470,8 +469,7 @@ public class GoalKeeperScript : MonoBehaviour
 
     Vector3 SetPlayerToPassWithHand()
     {
-        Vector3 target = centro_campo.position;
-        return target;
+        return centro_campo.position;
     }
 
     public void SetState(GoalKeeper_State _state)

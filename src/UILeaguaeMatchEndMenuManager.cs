@@ -396,14 +396,14 @@ public class UILeaguaeMatchEndMenuManager : MonoBehaviour
             string winners = "Winners are ";
             for (int i = 0; i < playingTeamSorted.Count; i++)
             {
-                leaguaeTeam teams = (leaguaeTeam)playingTeamSorted[i];
-                Debug.Log(" team " + teams.name + "  " + ControllerScript.team1);
-                if (teams.name.Equals(ControllerScript.team1Name))
+                leaguaeTeam team = (leaguaeTeam)playingTeamSorted[i];
+                Debug.Log(" team " + team.name + "  " + ControllerScript.team1);
+                if (team.name.Equals(ControllerScript.team1Name))
                 {
                     won = true;
 
                 }
-                winners = winners + teams.name + "  ";
+                winners = winners + team.name + "  ";
             }
             if (won)
             {

@@ -54,7 +54,7 @@ public class UiSuddenDeathTournamentScript : MonoBehaviour
 			
         if (GameConstants.suddenDeathMatchNumber < 9)
         {
-            if (playerNames [GameConstants.suddenDeathMatchNumber - 1].text != ControllerScript.getTeamNameInt (9).ToString ().Substring (0, 3).ToUpper ())
+            if (playerNames [GameConstants.suddenDeathMatchNumber - 1].text != ControllerScript.getTeamNameInt (9).Substring (0, 3).ToUpper ())
             {
                 ControllerScript.team2 = GameConstants.suddenDeathTotalMatches - (GameConstants.suddenDeathMatchNumber - 1);
             }

@@ -90,8 +90,7 @@ public class wcEndMatchSummary : MonoBehaviour
 			coinsEarn.text = GameConstants.coinsEarnWCMatchWin.ToString();
 			
 			
-			string s = coinsEarn.text.ToString();
-			int.TryParse(s,out coins2x);
+			int.TryParse(coinsEarn.text,out coins2x);
 			coins2x = coins2x*2;
 			Debug.Log("....... coins2x " +coins2x );
 			coins2xTextWC.text = coins2x.ToString();
@@ -107,11 +106,11 @@ public class wcEndMatchSummary : MonoBehaviour
 		
 		GoalLabel.text = GameStatsScript.ownTempTeamGoals + " - " + GameStatsScript.otherTempTeamGoals;
 		
-		float pass = GameStatsScript.ownTeamPasses + GameStatsScript.otherTeamPasses + 1;
-		pass = GameStatsScript.ownTeamPasses /pass;
+		float passRatio = GameStatsScript.ownTeamPasses + GameStatsScript.otherTeamPasses + 1;
+		passRatio = GameStatsScript.ownTeamPasses /passRatio;
 		
-		float attack = GameStatsScript.ownTempTeamGoals + GameStatsScript.otherTempTeamGoals;
-		attack = GameStatsScript.ownTempTeamGoals / attack;
+		float attackRatio = GameStatsScript.ownTempTeamGoals + GameStatsScript.otherTempTeamGoals;
+		attackRatio = GameStatsScript.ownTempTeamGoals / attackRatio;
 		
 		int goalDiff = GameStatsScript.ownTempTeamGoals - GameStatsScript.otherTempTeamGoals;
 		if (goalDiff >= 10) {
@@ -127,8 +126,8 @@ public class wcEndMatchSummary : MonoBehaviour
 			possValue = 0.3f;
 		}
 		
-		passValue = pass;
-		attackValue = attack;
+		passValue = passRatio;
+		attackValue = attackRatio;
 		
 		
 		if (GameConstants.wcMatchNumber == 3) {
@@ -580,7 +579,7 @@ public class wcEndMatchSummary : MonoBehaviour
 	void FindWinner()
 	{
 		ArrayList winners = TournamentWinners(GameConstants.wcPlayingTeams);
-		string ss;
+		string winnerNames;
 		if( winners.Count == 1 )
 		{
 			tournamentTeam t = (tournamentTeam)winners[0];
@@ -593,19 +592,19 @@ public class wcEndMatchSummary : MonoBehaviour
 		}
 		else
 		{
-			bool i = false;
-			ss = "Winners are ";
+			bool won = false;
+			winnerNames = "Winners are ";
 			for( var j = 0 ; j < winners.Count; j++ )
 			{
 				tournamentTeam t = (tournamentTeam)winners[j];
 				if( t.name == ControllerScript.team1Name )
 				{
-					i = true;
+					won = true;
 				}
 				
-				ss = ss + t.name + "  ";
+				winnerNames = winnerNames + t.name + "  ";
 			}
-			if( i )
+			if( won )
 			{
 			}
 		}

@@ -117,7 +117,7 @@ public class wcGroupStage : MainMenuListener {
 	{
 		
 			
-		GameObject wccasino = Instantiate (InstantiateMenuManager.instance.wcknockOuts);
+		GameObject knockOutsMenu = Instantiate (InstantiateMenuManager.instance.wcknockOuts);
 		Destroy (transform.root.gameObject);
 		AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
 
@@ -309,7 +309,7 @@ public class wcGroupStage : MainMenuListener {
 			if (a1PlayerName == ControllerScript.team1Name || a2PlayerName == ControllerScript.team1Name) {
 				if (GameConstants.wcknockoutMatch > 0) {
         
-                    GameObject wccasino = Instantiate(InstantiateMenuManager.instance.wcknockOuts);
+                    GameObject knockOutsMenu = Instantiate(InstantiateMenuManager.instance.wcknockOuts);
                     Destroy(transform.root.gameObject);
                 }
 			} else {

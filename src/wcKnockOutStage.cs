@@ -24,7 +24,7 @@ public class wcKnockOutStage : MonoBehaviour
         GameConstants.wcSaveWinningTeam();
         }
         ControllerScript.team1 =  ControllerScript.team1;
-        if (((int)GameConstants.winner == 0))
+        if (GameConstants.winner == GameConstants.Winner.PLAYER)
         {
 
         }
