@@ -107,11 +107,7 @@ namespace Tests
             Assert.Equal("NET", TextOf("Slot1/Team"));
             Assert.Equal("ITA", TextOf("Slot3/Team"));
             Assert.Equal("knockout all the teams.", TextOf("SuddenDeathMenu/Message"));
-            Run("click SuddenDeathMenu/Next");
-            Assert.Equal("Italy", TextOf("Opponent/Team"));
-            StartFromVersus();
-            FullTime(1);
-            Run("click Continue");
+            PlaySuddenDeathMatch(1);
             Assert.Equal("Italy", TextOf("MatchEndLeague/Team2"));
             Run("click MatchEndLeague/NextMatch");
             Assert.Equal("3", TextOf("KnockedOut"));
