@@ -13,16 +13,14 @@ public class AskLocalShield : MonoBehaviour {
 		{
 			team1 = "Argentina";
 		}
-		{
 
-			foreach(Sprite s in shields){
+		foreach(Sprite s in shields){
 
-				if(s.name == team1){
-			 		GetComponent<SpriteRenderer>().sprite = s;
-				}
+			if(s.name == team1){
+		 		GetComponent<SpriteRenderer>().sprite = s;
 			}
-			
 		}
+		
 	}  
 
 	void Update () {

@@ -13,13 +13,11 @@ public class AskVisitShield : MonoBehaviour {
 		{	
 			team1 = "Brazil";
 		}
-		{
 
-			foreach(Sprite s in shields){
+		foreach(Sprite s in shields){
 
-				if(s.name == team1){
-					GetComponent<SpriteRenderer>().sprite = s;
-				}
+			if(s.name == team1){
+				GetComponent<SpriteRenderer>().sprite = s;
 			}
 		}
 	}

@@ -98,9 +98,7 @@ namespace Tests
         [Fact]
         public void SuddenDeathShowsProgressAndNextOpponent()
         {
-            PlayerPrefs.SetInt("suddenDeathMatchNumber", 3);
-            GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
-            Run("open suddenDeath");
+            OpenSuddenDeath(3);
             Assert.Equal("2", TextOf("KnockedOut"));
             Gone("Slot3/Locked");
             Assert.Equal("locked", TextOf("Slot4/Locked"));
@@ -129,6 +127,14 @@ namespace Tests
             Assert.Equal(4, PlayerPrefs.GetInt("suddenDeathMatchNumber"));
         }
 
+        /// <summary>The sudden-death menu at the given saved match number.</summary>
+        private static void OpenSuddenDeath(int matchNumber)
+        {
+            PlayerPrefs.SetInt("suddenDeathMatchNumber", matchNumber);
+            GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
+            Run("open suddenDeath");
+        }
+
         /// <summary>Next on the sudden-death menu, then a match to full time and its summary's Continue.</summary>
         private static void PlaySuddenDeathMatch(int ownGoals)
         {
@@ -141,9 +147,7 @@ namespace Tests
         [Fact]
         public void EighthSuddenDeathWinCongratulatesAndOffersReset()
         {
-            PlayerPrefs.SetInt("suddenDeathMatchNumber", 8);
-            GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
-            Run("open suddenDeath");
+            OpenSuddenDeath(8);
             PlaySuddenDeathMatch(1);
             Run("click MatchEndLeague/NextMatch");
             Assert.Equal("8", TextOf("KnockedOut"));
@@ -159,9 +163,7 @@ namespace Tests
         [Fact]
         public void KnockedOutOfSuddenDeathResetsAfterAlert()
         {
-            PlayerPrefs.SetInt("suddenDeathMatchNumber", 4);
-            GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
-            Run("open suddenDeath");
+            OpenSuddenDeath(4);
             PlaySuddenDeathMatch(0);
             Gone("MatchEndLeague/NextMatch");
             Restart();
